@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HideIfNotShow : MonoBehaviour {
+
+	void OnEnable () {
+		if (Settings.IsLockNaptien == "1") {
+			this.gameObject.SetActive (false);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ItemOverDealer : MonoBehaviour {
+	public UILabel user;
+	public UILabel money;
+	public UILabel slot;
+}
