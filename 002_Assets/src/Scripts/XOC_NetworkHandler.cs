@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 
 using EvroZa.Anet;
+using EvroZa;
 
 using GregoryAdam.Base.Security.Hashing;
 
@@ -389,7 +390,7 @@ public class XOC_NetworkHandler : MonoBehaviour
                 goTab.transform.localScale = new Vector3(1f, 1f, 1f);
                 goTab.transform.localPosition = this.startThecaoPosition + new Vector3((float)(i % 8) * this.xOffThecao, 0f, 0f);
             }
-            ACCPackageSender.GetMucthe(lstThe[0].id, lstThe[1].type);
+            ACCPackageSender.GetMucthe(lstThe[0].id, lstThe[0].type);
             NaptheScript.Instance.idThecao = lstThe[0].id;
             lstGoNaptien[0].GetComponent<UIButton>().normalSprite = "bg_tabnapxu";
             NaptheScript.Instance.panelMucthe.SetActive(true);

@@ -4,6 +4,7 @@ using SimpleJSON;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using EvroZa.Anet;
+using EvroZa;
 
 public class LoadingViewModel : MonoBehaviour
 {

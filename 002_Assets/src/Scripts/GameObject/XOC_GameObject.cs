@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using LitJson;
+using EvroZa;
 
 public class XOC_GameObject
 {

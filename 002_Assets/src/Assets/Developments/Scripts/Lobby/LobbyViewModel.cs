@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using EvroZa.Anet;
+using EvroZa;
 using LitJson;
 using SimpleJSON;
 using System.Collections.Generic;

@@ -23,6 +23,6 @@ public class FREPackgerService{
 	public FREPackgerService() {}
 	public static FREData FindOtherUser(LitJson.JsonData data)
 	{
-		return null;
+		return new FREData { finalPage = bool.Parse(StringClass.ConvertNullableObject(data[1])) };
 	}
 }

@@ -14,7 +14,10 @@ public class GMEPackageReceive
 	public GMEPackageReceive() {
 	}
     public static GMEInviteData FindOtherUser(LitJson.JsonData data) {
-        return null;
+        GMEInviteData invite = new GMEInviteData { CountPlayer = int.Parse(StringClass.ConvertNullableObject(data[0])), LstPlayer = new List<PlayerObject>() };
+        for (int i = 0; i < data[1].Count; i++)
+            invite.LstPlayer.Add(new PlayerObject { UserId = StringClass.ConvertNullableObject(data[1][i][0]), HatDe = StringClass.ConvertNullableObject(data[1][i][1]), AvatarUrl = StringClass.ConvertNullableObject(data[1][i][2]) });
+        return invite;
     }
 }
 

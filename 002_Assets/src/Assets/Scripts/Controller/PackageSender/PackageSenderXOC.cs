@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using ValreTo.Controller;
 using EvroZa.Config;
+using EvroZa.Anet;
 
 namespace PackageSender
 {

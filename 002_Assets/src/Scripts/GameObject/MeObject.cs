@@ -1,0 +1,4 @@
+// This client's own player (ServerObject.Me, XOC_GameObject.Me).
+public class MeObject : PlayerObject
+{
+}
