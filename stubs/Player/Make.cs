@@ -42,6 +42,7 @@ namespace Player
 			GameDialog dialog = go.AddComponent<GameDialog>();
 			dialog.lbInfo = Label("lbInfo", go);
 			dialog.lbButtons = new System.Collections.Generic.List<UILabel> { Label("Button1", go), Label("Button2", go) };
+			dialog.cbxBox = Comp<CheckBox>("cbxBox", go);
 			go.SetActive(false);
 			return dialog;
 		}

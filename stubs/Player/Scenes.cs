@@ -37,7 +37,7 @@ namespace Player
 
 			GameObject root = Make.Obj("UIRoot", null);
 			root.tag = "Stretch";
-			Make.Comp<RescaleObject>("Background", root);
+			Make.Comp<RescaleObject>("Background", root).StretchView = root;
 
 			GameObject go = Make.Obj("LoadingViewModel", null);
 			LoadingViewModel vm = go.AddComponent<LoadingViewModel>();

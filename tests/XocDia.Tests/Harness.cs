@@ -74,7 +74,7 @@ namespace XocDia.Tests
 
 		public void Until(Func<bool> condition, string what, float seconds = 10)
 		{
-			Assert.True(Host.RunUntil(condition, seconds), "timed out waiting to " + what + "\n" + string.Join("\n", Logged().TakeLast(30)));
+			Assert.True(Host.RunUntil(condition, seconds), "timed out waiting to " + what + "\n" + string.Join("\n", Logged().TakeLast(30)) + "\n" + Host.Dump());
 		}
 
 		public string Text(string path)

@@ -12,14 +12,53 @@ namespace EvroZa.Anet
 	// Connect returns at once; a background thread connects and then reads, raising OnRecievedPacket for each
 	// line it reads, and OnConnectError once when the connect fails or the line drops (never after Close()).
 	// Both events run on that thread: handlers only enqueue, the scenes' Update drain their queues.
+	// Packets read, or a connect error raised, while no handler is hooked (they may come before the scene
+	// hooks its own) are held and handed to the first handler hooked.
 	public class GNet
 	{
 		public delegate void PacketReceivedHandler(GNet gnet, GPacket packet, object context);
 		public delegate void ConnectErrorEventHandler(object sender, ANetEventArgs e);
 
-		public event PacketReceivedHandler OnRecievedPacket;
-		public event ConnectErrorEventHandler OnConnectError;
+		public event PacketReceivedHandler OnRecievedPacket
+		{
+			add
+			{
+				lock (held)
+				{
+					received += value;
+					while (held.Count > 0)
+						Deliver(value, held.Dequeue());
+				}
+			}
+			remove
+			{
+				lock (held)
+					received -= value;
+			}
+		}
+		public event ConnectErrorEventHandler OnConnectError
+		{
+			add
+			{
+				lock (held)
+				{
+					connectError += value;
+					if (heldError != null)
+						DeliverError(value, heldError);
+					heldError = null;
+				}
+			}
+			remove
+			{
+				lock (held)
+					connectError -= value;
+			}
+		}
 
+		private PacketReceivedHandler received;
+		private readonly Queue<GPacket> held = new Queue<GPacket>();
+		private ConnectErrorEventHandler connectError;
+		private ANetEventArgs heldError;
 		private readonly TcpClient client = new TcpClient();
 		private readonly object sendLock = new object();
 		private List<byte[]> pending = new List<byte[]>(); // lines sent while connecting; null once connected or failed
@@ -155,9 +194,17 @@ namespace EvroZa.Anet
 
 		private void RaisePacket(GPacket packet)
 		{
-			PacketReceivedHandler handler = OnRecievedPacket;
-			if (handler == null)
-				return;
+			lock (held)
+			{
+				if (received == null)
+					held.Enqueue(packet);
+				else
+					Deliver(received, packet);
+			}
+		}
+
+		private void Deliver(PacketReceivedHandler handler, GPacket packet)
+		{
 			try
 			{
 				handler(this, packet, null);
@@ -172,16 +219,25 @@ namespace EvroZa.Anet
 		{
 			if (closed || Interlocked.Exchange(ref errorRaised, 1) != 0)
 				return;
-			ConnectErrorEventHandler handler = OnConnectError;
-			if (handler == null)
-				return;
+			ANetEventArgs e = new ANetEventArgs(message, error);
+			lock (held)
+			{
+				if (connectError == null)
+					heldError = e;
+				else
+					DeliverError(connectError, e);
+			}
+		}
+
+		private void DeliverError(ConnectErrorEventHandler handler, ANetEventArgs e)
+		{
 			try
 			{
-				handler(this, new ANetEventArgs(message, error));
+				handler(this, e);
 			}
-			catch (Exception e)
+			catch (Exception ex)
 			{
-				Debug.LogError("GNet: a connect error handler failed: " + e);
+				Debug.LogError("GNet: a connect error handler failed: " + ex);
 			}
 		}
 	}

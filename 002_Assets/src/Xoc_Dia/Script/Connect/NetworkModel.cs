@@ -36,8 +36,6 @@ public class NetworkModel
 			model.gnet.Close();
 		model.disconnected = false;
 		GNet net = new GNet();
-		net.OnRecievedPacket += model.OnReceivedPacket;
-		net.OnConnectError += model.OnConnectError;
 		model.gnet = net;
 
 		string ip;
