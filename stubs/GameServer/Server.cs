@@ -32,6 +32,7 @@ namespace GameServer
         public string User;
         public string DeskId;
         public bool Closed;
+        public bool PhoneAsked;
     }
 
     public partial class Server
@@ -58,7 +59,7 @@ namespace GameServer
             On("UDT0", DeviceConfig);
             On("SVE3", (c, p) => Reply(c, p, new JsonArray(settings.LockNaptien)));
             On("CRT2", (c, p) => Reply(c, p, new JsonArray("127.0.0.1", Port)));
-            On("CCU0", (c, p) => Reply(c, p, new JsonArray(Online().Count())));
+            On("CCU0", (c, p) => { Reply(c, p, new JsonArray(Online().Count())); AskPhone(c); });
             On("NSU0", NewestAccounts);
             On("HLP0", Feedback);
             On("MSG11", OperatorChat);
