@@ -444,7 +444,9 @@ namespace GameServer
 
         void Finish(Desk d)
         {
-            var discs = Enumerable.Range(0, 4).Select(_ => Random.Shared.Next(2)).ToList();   // 0 red, 1 white
+            int next = settings.Reds.Count > 0 ? settings.Reds[0] : -1;
+            if (next >= 0) settings.Reds.RemoveAt(0);
+            var discs = Enumerable.Range(0, 4).Select(i => next < 0 ? Random.Shared.Next(2) : i < next ? 0 : 1).ToList();   // 0 red, 1 white
             int red = discs.Count(x => x == 0);
             var win = WinSlots(red);
             d.History.Add(red % 2 == 0 ? 0 : 1);

@@ -29,6 +29,8 @@ namespace GameServer
         public string PrxDataFile { get; set; } = "prxdata.json";
         public List<string> Dns { get; set; } = new List<string>();
         public List<DeskSettings> Desks { get; set; } = new List<DeskSettings>();
+        // Red discs of the next rounds, in order (for tests); when empty the discs are random.
+        public List<int> Reds { get; set; } = new List<int>();
 
         // Relative file paths are taken from here (the settings file's folder when loaded, else the program's).
         public string BaseDirectory { get; set; } = AppContext.BaseDirectory;
