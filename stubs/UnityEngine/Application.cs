@@ -63,11 +63,6 @@ namespace UnityEngine
 			Host.Write(message == null ? "Null" : message.ToString());
 		}
 
-		public static void LogWarning(object message)
-		{
-			Host.Write("Warning: " + (message == null ? "Null" : message.ToString()));
-		}
-
 		public static void LogError(object message)
 		{
 			Host.Write("Error: " + (message == null ? "Null" : message.ToString()));

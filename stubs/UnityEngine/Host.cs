@@ -209,17 +209,6 @@ namespace UnityEngine
 				keysPressed.Add(key);
 		}
 
-		// Sends OnApplicationPause(paused) to the active scripts.
-		public static void Pause(bool paused)
-		{
-			foreach (MonoBehaviour mb in LiveBehaviours())
-			{
-				MethodInfo m = FindMethod(mb.GetType(), "OnApplicationPause", 1);
-				if (m != null && !mb.destroyed)
-					Invoke(mb, m, new object[] { paused });
-			}
-		}
-
 		// Destroys every object (kept ones and prefabs too), forgets the scenes, reloads PlayerPrefs.
 		public static void Reset()
 		{

@@ -70,17 +70,6 @@ namespace UnityEngine
 				Host.QueueDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-				Host.DestroyNow(obj);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Host.Instantiate(original, null);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Host.Instantiate(original, position);

@@ -306,7 +306,7 @@ namespace XocDia.Tests
 				h.Do("click KetquaScripts CheckInvi", "click XOC_Events CameraClick");
 				Assert.False(Settings.IsAnketqua || h.Active("KetquaScripts/check"));
 				h.Until(() => h.Text(Note).EndsWith(".png"), "take a screenshot");
-				Assert.Single(h.Logged().Where(l => l.StartsWith("Application.CaptureScreenshot: ")));
+				Assert.Single(h.Logged(), l => l.StartsWith("Application.CaptureScreenshot: "));
 				SaveDataInfo.EnableTakeScreenShot = false;
 				h.Do("click XOC_Events CameraClick");
 				Assert.Equal("Bạn đã tắt chức năng chụp ảnh", h.Text(Note));
