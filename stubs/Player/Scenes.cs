@@ -270,7 +270,7 @@ namespace Player
 			SettingScript setting = panel.AddComponent<SettingScript>();
 			setting.panelMain = Make.Obj("panelMain", panel);
 			setting.btnChupanh = Make.Button("btnChupanh", setting.panelMain).GetComponent<UISprite>();
-			setting.btnChupanh.GetComponent<UIButton>().normalSprite = SaveDataInfo.EnableTakeScreenShot ? "turnOn" : "turnOff";
+			setting.btnChupanh.GetComponent<UIButton>().normalSprite = "turnOn"; // its look in the scene; SettingScript restores only sound and vibration
 			setting.btnSound = Make.Button("btnSound", setting.panelMain).GetComponent<UISprite>();
 			setting.btnRung = Make.Button("btnRung", setting.panelMain).GetComponent<UISprite>();
 			setting.ChangePassBtn = Make.Obj("ChangePassBtn", setting.panelMain);

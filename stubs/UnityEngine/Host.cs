@@ -233,16 +233,22 @@ namespace UnityEngine
 		}
 
 		// GameObject.Find(path) among active objects, else the first active object holding a component of that type name.
+		// "name#n" takes the n-th of the objects that match (1 = the first), as Dump numbers them.
 		public static GameObject FindObject(string pathOrComponent)
 		{
-			GameObject found = FindPath(pathOrComponent);
-			if (!ReferenceEquals(found, null))
-				return found;
-			foreach (GameObject go in SceneObjects())
-				foreach (Component c in go.components)
-					if (c.GetType().Name == pathOrComponent)
-						return go;
-			return null;
+			int n = 1, hash = pathOrComponent.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(pathOrComponent.Substring(hash + 1), out int nth))
+			{
+				n = nth;
+				pathOrComponent = pathOrComponent.Substring(0, hash);
+			}
+			List<GameObject> found = FindAll(pathOrComponent);
+			if (found.Count == 0)
+				foreach (GameObject go in SceneObjects())
+					foreach (Component c in go.components)
+						if (c.GetType().Name == pathOrComponent && !found.Contains(go))
+							found.Add(go);
+			return n >= 1 && n <= found.Count ? found[n - 1] : null;
 		}
 
 		// Every active object path with its components, and UILabel text / UIInput value.
@@ -306,8 +312,16 @@ namespace UnityEngine
 
 		internal static GameObject FindPath(string path)
 		{
+			List<GameObject> found = FindAll(path);
+			return found.Count > 0 ? found[0] : null;
+		}
+
+		// The active objects whose path ends with `path` (or is it, when rooted), in creation order.
+		static List<GameObject> FindAll(string path)
+		{
+			List<GameObject> found = new List<GameObject>();
 			if (string.IsNullOrEmpty(path))
-				return null;
+				return found;
 			bool rooted = path.StartsWith("/");
 			string[] parts = path.Trim('/').Split('/');
 			foreach (GameObject go in SceneObjects())
@@ -317,9 +331,9 @@ namespace UnityEngine
 				for (; i >= 0 && !(t is null) && t.go.name == parts[i]; i--)
 					t = t.parentTr;
 				if (i < 0 && (!rooted || t is null))
-					return go;
+					found.Add(go);
 			}
-			return null;
+			return found;
 		}
 
 		static Component AddRaw(GameObject go, Type type)
@@ -977,7 +991,8 @@ namespace UnityEngine
 				else if (typeName == "UIInput")
 					extra += " value=" + Quote(ReadMember(c, "value"));
 			}
-			sb.Append(path).Append(" [").Append(string.Join(", ", names)).Append(']').Append(extra).Append('\n');
+			List<GameObject> same = FindAll("/" + path);
+			sb.Append(path).Append(same.Count > 1 ? "#" + (same.IndexOf(go) + 1) : "").Append(" [").Append(string.Join(", ", names)).Append(']').Append(extra).Append('\n');
 			foreach (Transform child in go.tr.children)
 				DumpTree(child.go, path + "/", sb);
 		}

@@ -29,12 +29,6 @@ namespace XocDia.Tests
 
 		static bool Shows(string parent, string label, params string[] texts) => Rows(parent, label).SequenceEqual(texts);
 
-		static void Tap(string parent, int row, string method)
-		{
-			Host.FindObject(parent).transform.GetChild(row).gameObject.SendMessage(method);
-			Host.Step();
-		}
-
 		// What the server recorded (its accounts file) or the device saved (PlayerPrefs).
 		static JsonNode Saved(string file = "accounts.json") => JsonNode.Parse(File.ReadAllText(Path.Combine(Host.DataPath, file)));
 		static JsonNode Anna() => Saved()["Accounts"][0];
@@ -113,15 +107,15 @@ namespace XocDia.Tests
 			{
 				h.Do("click LobbyView Profile_Click", "click LobbyView Gif_Click");
 				h.Until(() => Shows("parentTangqua", "cateName", "HOA", "ĐỒ UỐNG") && Shows("parentItemTangqua", "vatpham", "Hoa hồng", "Hoa hướng dương"), "list the gifts");
-				Tap("parentTangqua", 1, "cate_Click");
+				h.Do("click GiftCategory(Clone)#2 cate_Click");
 				h.Until(() => Shows("parentItemTangqua", "vatpham", "Cà phê", "Bia"), "list the drinks");
-				h.Do("click TangquaItem Vatpham_Click");
-				Assert.Equal("Mua tặng anna (200 Xu)", h.Text("giftDialog/lbBuyme"));
+				h.Do("click GiftItem(Clone)#2 Vatpham_Click");
+				Assert.Equal("Mua tặng anna (300 Xu)", h.Text("giftDialog/lbBuyme"));
 				h.Do("click giftDialog BuyMe_Click");
-				h.Until(() => Shows("panelAsset", "name", "Cà phê"), "show the gift in the profile");
+				h.Until(() => Shows("panelAsset", "name", "Bia"), "show the gift in the profile");
 				Assert.Equal(LobbyState.PROFILE, State);
 				Assert.False(h.Active("LobbyView/giftDialog") || h.Active("LobbyView/panelTangqua"));
-				Assert.Equal(6800, (long)Anna()["Chips"]);
+				Assert.Equal(6700, (long)Anna()["Chips"]);
 			}
 		}
 

@@ -41,12 +41,6 @@ namespace XocDia.Tests
 		}
 
 		// A tap on the i-th row (rows share one name: the Player's path finds the first).
-		static void Tap(GameObject rows, int i, string method)
-		{
-			rows.transform.GetChild(i).gameObject.SendMessage(method);
-			Host.Step();
-		}
-
 		static LobbyViewModel Vm => LobbyViewModel.Instance;
 
 		[Fact]
@@ -59,7 +53,7 @@ namespace XocDia.Tests
 				h.Until(() => h.Text("CCU") != "" && Vm.newUserParent.transform.childCount == 2 && h.Active("sprNumberMessage"), "fill the Lobby");
 				Assert.Equal(new[] { "10", "100", "1000" }, Labels(Vm.DeskGrid, "mucCuoc"));
 				Assert.Equal("ANNA", h.Text("LobbyView/username"));
-				Assert.Equal("7.000 Xu", h.Text("LobbyView/chip"));
+				Assert.Equal("7N Xu", h.Text("LobbyView/chip"));
 				Assert.Equal("1 người online", h.Text("LobbyViewModel/CCU"));
 				Assert.Equal("binh", Vm.newUserParent.transform.GetChild(0).GetComponent<NewUserScript>().username);
 				Assert.Equal(new[] { "Chào mừng bạn đến với Xóc Đĩa", "Bảo trì hệ thống", "Thư chào mừng" }, Labels(MessageContainer.Instance.gameObject, null));
@@ -80,12 +74,12 @@ namespace XocDia.Tests
 			using (Harness h = new Harness(null, "anna:secret1:7000"))
 			{
 				h.StartLoggedIn("anna", "secret1");
-				h.Do("click DeskGameObject Room_Click");
+				h.Do("click DeskGameObject#2 Room_Click");
 				h.Until(() => Application.loadedLevelName == "XOC" && XOC_NetworkHandler.Instance != null, "watch the desk");
 				Host.Run(0.3f);
 				Assert.True(Settings.IsView);
-				Assert.Equal("XOC1", Settings.currentDeskId);
-				Assert.Equal("10 Xu", h.Text("XOC_NetworkHandler/lblInfo"));
+				Assert.Equal("XOC2", Settings.currentDeskId);
+				Assert.Equal("100 Xu", h.Text("XOC_NetworkHandler/lblInfo"));
 				Assert.Null(Host.FindObject("PlayerSeat(Clone)"));
 			}
 		}
@@ -146,7 +140,7 @@ namespace XocDia.Tests
 				h.Do("click LobbyView Napxu_Click");
 				h.Until(() => Vm.parentMenhgia.transform.childCount == 5, "show the denominations");
 				Assert.Equal(new[] { "Viettel", "Mobifone", "Vinaphone" }, Labels(Vm.parentThecao, "lblName"));
-				Assert.Equal(new[] { "10.000 Xu", "20.000 Xu", "50.000 Xu", "100.000 Xu", "200.000 Xu" }, Labels(Vm.parentMenhgia, "lblXu"));
+				Assert.Equal(new[] { "10N Xu", "20N Xu", "50N Xu", "100N Xu", "200N Xu" }, Labels(Vm.parentMenhgia, "lblXu"));
 				h.Do("click LobbyView HisNapxu");
 				h.Until(() => h.Active("TopupHistoryRow(Clone)"), "show the history");
 				Assert.Equal("1234xxxx", h.Text("TopupHistoryRow(Clone)/mathe"));
@@ -176,14 +170,14 @@ namespace XocDia.Tests
 				h.Do("click LobbyView OptionDoiQua_Click", "click LobbyView DoiQua_Click");
 				h.Until(() => Vm.parentItemDoithuong.transform.childCount == 3, "show the cards");
 				Assert.Equal(new[] { "THẺ CÀO", "VẬT PHẨM" }, Labels(Vm.parentDoithuong, "title"));
-				Tap(Vm.parentDoithuong, 1, "doithuongItem_Click");
+				h.Do("click CashoutCategory(Clone)#2 doithuongItem_Click");
 				h.Until(() => Labels(Vm.parentItemDoithuong, "vatpham") is [ "Áo phông Xóc Đĩa", "Điện thoại" ], "show the items");
 				h.Do("click CashoutItem(Clone) Vatpham_Click");
-				Assert.Equal("Quý khách có chắc chắn muốn đổi sản phẩm Áo phông Xóc Đĩa với giá 30.000 Xu không?", h.Text("LobbyView/ynDialog/lbInfo"));
+				Assert.Equal("Quý khách có chắc chắn muốn đổi sản phẩm Áo phông Xóc Đĩa với giá 30N Xu không?", h.Text("LobbyView/ynDialog/lbInfo"));
 				h.Do("click LobbyView/ynDialog OkButton_Click");
 				h.Until(() => h.Active("LobbyView/okDialog"), "show the answer");
 				Assert.Equal("Yêu cầu đổi Áo phông Xóc Đĩa đã được ghi nhận", h.Text("LobbyView/okDialog/lbInfo"));
-				Assert.Equal("40.000 Xu", h.Text("LobbyView/chip"));
+				Assert.Equal("40N Xu", h.Text("LobbyView/chip"));
 			}
 		}
 
@@ -198,7 +192,7 @@ namespace XocDia.Tests
 				h.Do("click CashoutItem(Clone) Vatpham_Click", "click LobbyView/ynDialog OkButton_Click");
 				h.Until(() => h.Active("LobbyView/okDialog"), "show the message");
 				Assert.Equal("Bạn không đủ Xu để đổi phần thưởng này", h.Text("LobbyView/okDialog/lbInfo"));
-				Assert.Equal("7.000 Xu", h.Text("LobbyView/chip"));
+				Assert.Equal("7N Xu", h.Text("LobbyView/chip"));
 				Assert.Equal(7000, UserInfo.chipsAmount);
 			}
 		}
@@ -217,8 +211,8 @@ namespace XocDia.Tests
 				Assert.Equal("Quý khách có muốn hủy giao dịch này không?", h.Text("LobbyView/ynDialog/lbInfo"));
 				h.Do("click LobbyView/ynDialog OkButton_Click");
 				h.Until(() => h.Active("CashoutHistoryItem(Clone)") && h.Text("CashoutHistoryItem(Clone)/mathe") == "Đã hoàn trả", "reload the list");
-				Assert.Equal("70.000 Xu", h.Text("LobbyView/chip"));
-				Tap(Vm.parentLsDoithuong, 1, "doithuongItem_Click");
+				Assert.Equal("70N Xu", h.Text("LobbyView/chip"));
+				h.Do("click CashoutHistoryCategory(Clone)#2 doithuongItem_Click");
 				h.Until(() => h.Active("lbLichsudoithuong"), "say there are no items");
 			}
 		}
@@ -238,7 +232,7 @@ namespace XocDia.Tests
 				h.Until(() => h.Active("LobbyView/okDialog"), "show the refusal");
 				Assert.Equal("Hệ thống không hỗ trợ nạp thẻ, giao dịch không được thực hiện", h.Text("LobbyView/okDialog/lbInfo"));
 				Assert.False(h.Active("CashoutHistoryItem(Clone)/CashInBtn"));
-				Assert.Equal("7.000 Xu", h.Text("LobbyView/chip"));
+				Assert.Equal("7N Xu", h.Text("LobbyView/chip"));
 			}
 		}
 
@@ -251,10 +245,10 @@ namespace XocDia.Tests
 				h.Do("click LobbyView Top_Click");
 				h.Until(() => Vm.parentTop.transform.childCount == 2, "show the cash-out top");
 				Assert.Equal(new[] { "binh", "anna" }, Labels(Vm.parentTop, "username"));
-				Assert.Equal(new[] { "36.000 Xu", "24.000 Xu" }, Labels(Vm.parentTop, "money"));
+				Assert.Equal(new[] { "36N Xu", "24N Xu" }, Labels(Vm.parentTop, "money"));
 				h.Do("click TopScript TopBigWin_Click");
 				h.Until(() => Labels(Vm.parentTop, "username") is [ "anna" ], "show the big win top");
-				Assert.Equal(new[] { "5.000 Xu" }, Labels(Vm.parentTop, "money"));
+				Assert.Equal(new[] { "5N Xu" }, Labels(Vm.parentTop, "money"));
 				Assert.False(h.Active("lbTop"));
 			}
 		}

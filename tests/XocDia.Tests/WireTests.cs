@@ -47,10 +47,12 @@ namespace XocDia.Tests
 		[Theory]
 		[InlineData(0, "0")]
 		[InlineData(999, "999")]
-		[InlineData(1000, "1.000")]
+		[InlineData(1500, "1.500")]
 		[InlineData(1234567, "1.234.567")]
-		[InlineData(-50000, "-50.000")]
-		public void FormatMoneyPutsDotsBetweenThousands(long money, string text)
+		[InlineData(-50000, "-50N")]
+		[InlineData(2000000, "2T")]
+		[InlineData(3000000000, "3TY")]
+		public void FormatMoneyWritesWholeUnitsAsChipsReadThemBack(long money, string text)
 		{
 			Assert.Equal(text, Settings.FormatMoney(money));
 		}

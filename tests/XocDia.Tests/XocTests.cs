@@ -111,27 +111,28 @@ namespace XocDia.Tests
 			}
 		}
 
+		// On XOC2 (chips 100, 500, 1N, 5N): the chip labels read back as the amounts bet.
 		[Fact]
 		public void BetPicksAChipThenDoublesRebetsAndCancels()
 		{
-			using (Harness h = new Harness(Betting(1), Anna))
+			using (Harness h = new Harness(Betting(1), "anna:secret1:70000"))
 			{
-				SeatedInARound(h);
-				h.Do("click Chip2 Chip_Click", "click SlotChan EVEN_Click");
-				Assert.True(h.Active("Chip2/selected") && !h.Active("Chip1/selected"));
-				h.Until(() => h.Text("SlotChan/myBet") == "50", "take my bet (XOC1)");
-				Assert.Equal("6.950 Xu 1", h.Text(Money) + " " + Host.FindObject("SlotChan/chips").transform.childCount);
+				SeatedInARound(h, 2);
+				h.Do("click Chip3 Chip_Click", "click SlotChan EVEN_Click", "click Chip4 Chip_Click", "click SlotLe ODD_Click");
+				Assert.True(h.Active("Chip4/selected") && !h.Active("Chip3/selected"));
+				h.Until(() => T(h, "SlotChan/myBet", "SlotLe/myBet") == "1N 5N", "take my bets (XOC1)");
+				Assert.Equal("1N 5N 64N Xu 1", T(h, "SlotChan/betTotal", "SlotLe/betTotal", Money) + " " + Host.FindObject("SlotChan/chips").transform.childCount);
 				h.Do("click XOC_Events BtnRight_Click");
-				h.Until(() => h.Text("SlotChan/myBet") == "100", "double my bet");
+				h.Until(() => T(h, "SlotChan/myBet", "SlotLe/myBet", Money) == "2N 10N 58N Xu", "double my bets");
 				h.Until(() => Results == 1f, "show the results (1XOC10)");
 				h.Until(() => Results == 0f, "start the next round (1XOC0)");
 				h.Do("click XOC_Events BtnCenter_Click");
 				Assert.Equal("Đặt lại tiền cược ván trước", h.Text("tbRebet/text"));
-				h.Until(() => h.Text(Money) == "6.800 Xu", "re-bet 100");
-				Assert.Equal("100", h.Text("SlotChan/myBet"));
+				h.Until(() => h.Text(Money) == "66N Xu", "re-bet 12N");
+				Assert.Equal("2N 10N", T(h, "SlotChan/myBet", "SlotLe/myBet"));
 				h.Do("click XOC_Events BtnLeft_Click");
-				h.Until(() => h.Text("SlotChan/myBet") == "0", "cancel my bets (XOC9)");
-				Assert.Equal("6.900 Xu", h.Text(Money));
+				h.Until(() => T(h, "SlotChan/myBet", "SlotLe/myBet") == "0 0", "cancel my bets (XOC9)");
+				Assert.Equal("78N Xu", h.Text(Money));
 			}
 		}
 
@@ -169,7 +170,7 @@ namespace XocDia.Tests
 				bob.Ask(h, Peer.Bet("EVEN", 100));
 				h.Do("click XOC_Events BtnLeft_Click");
 				h.Until(() => h.Text(Note) == "Nhà cái đã bán cửa Chẵn, tiền cược được hoàn trả", "sell EVEN (XOC3)");
-				Assert.Equal("5.000", h.Text(Seat(2) + "goChip"));
+				Assert.Equal("5N", h.Text(Seat(2) + "goChip"));
 				bob.Await(h, "1XOC3");
 				h.Until(() => Ev.StatePlaying == 1, "the round to be on");
 				h.Do("click XOC_MenuScript BtnStandUp_Click");
@@ -238,7 +239,7 @@ namespace XocDia.Tests
 				Sit(h);
 				h.Do("click Slot2/PlayerSeat(Clone) Avatar_Click");
 				h.Until(() => h.Text("lblLevel") == "Cấp 1", "load bob's profile (PRX)");
-				Assert.Equal("BOB 5.000 Xu", T(h, "panelProfile/username", "panelProfile/chip"));
+				Assert.Equal("BOB 5N Xu", T(h, "panelProfile/username", "panelProfile/chip"));
 				h.Do("click Slot2/PlayerSeat(Clone) Gif_Click");
 				h.Until(() => Rows<TangquaItem>("parentItemTangqua").Length == 2, "list the gifts (PRX)");
 				Assert.Equal(new[] { "HOA", "ĐỒ UỐNG" }, Rows<TangquaObject>("parentTangqua").Select(c => c.cateName.text));
@@ -314,10 +315,10 @@ namespace XocDia.Tests
 		}
 
 		// From the Lobby onto the desk as a watcher (Room_Click, FENSANOR5, ViewToDesk).
-		static void Enter(Harness h)
+		static void Enter(Harness h, int desk = 1)
 		{
 			h.StartLoggedIn("anna", "secret1");
-			h.Do("click DeskGameObject Room_Click");
+			h.Do("click DeskGameObject#" + desk + " Room_Click");
 			h.Until(() => XOC_NetworkHandler.Instance != null && XOC_NetworkHandler.Instance.serverObject != null, "enter the desk");
 		}
 
@@ -328,9 +329,9 @@ namespace XocDia.Tests
 		}
 
 		// Alone at the desk, sit once a round starts: the join answer opens the bet window.
-		static void SeatedInARound(Harness h)
+		static void SeatedInARound(Harness h, int desk = 1)
 		{
-			Enter(h);
+			Enter(h, desk);
 			h.Until(() => h.Text("tbCenter/text") == TextPopup.strXoc, "see a round start (1XOC0)");
 			Sit(h);
 			h.Until(() => Ev.isDatchip, "open the bet window");

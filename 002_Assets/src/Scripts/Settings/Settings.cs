@@ -35,9 +35,16 @@ public static class Settings
 		PlayerPrefs.Save();
 	}
 
-	// 1234567 -> "1.234.567".
+	// Whole billions, millions and thousands in the units ProcessDatCua.Chip_Click reads back:
+	// 3000000000 -> "3TY", 2000000 -> "2T", 5000 -> "5N"; other amounts 1234567 -> "1.234.567".
 	public static string FormatMoney(long money)
 	{
+		if (money != 0 && money % 1000000000 == 0)
+			return money / 1000000000 + "TY";
+		if (money != 0 && money % 1000000 == 0)
+			return money / 1000000 + "T";
+		if (money != 0 && money % 1000 == 0)
+			return money / 1000 + "N";
 		return money.ToString("#,0", CultureInfo.InvariantCulture).Replace(",", ".");
 	}
 }
