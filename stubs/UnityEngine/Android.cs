@@ -1,5 +1,6 @@
 // Stand-in for Unity's Android bridge (the host, not a rebuilt engine): a device stand-in that logs
-// each Java call and answers default values; GetStatic of a Java object answers a blank one.
+// each Java call and answers default values; GetStatic of a Java object answers a blank one. Its billing
+// (com.library.billing.Billing) answers every purchase unpaid, to the listener given to onCreate.
 using System;
 
 namespace UnityEngine
@@ -7,6 +8,7 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		internal readonly string className;
+		static AndroidJavaProxy billingEvent;
 
 		public AndroidJavaObject(string className, params object[] args)
 		{
@@ -32,6 +34,10 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args)
 		{
 			Trace(methodName);
+			if (className == "com.library.billing.Billing" && methodName == "onCreate")
+				billingEvent = (AndroidJavaProxy)args[1];
+			if (className == "com.library.billing.Billing" && methodName == "purchase")
+				billingEvent.Invoke("onPurchaseFailed", new object[0]);
 		}
 
 		public T CallStatic<T>(string methodName, params object[] args)
@@ -68,6 +74,13 @@ namespace UnityEngine
 		public AndroidJavaProxy(string javaInterface)
 		{
 			this.javaInterface = new AndroidJavaClass(javaInterface);
+		}
+
+		// A Java call on the interface: the C# method of the same name, as Unity does.
+		public virtual AndroidJavaObject Invoke(string methodName, object[] args)
+		{
+			GetType().GetMethod(methodName).Invoke(this, args);
+			return null;
 		}
 	}
 }

@@ -261,11 +261,15 @@ namespace XocDia.Tests
 				Enter(h);
 				h.Do("click XOC_Events Napxu_Click");
 				h.Until(() => Rows<menhgiaObject>("parentMenhgia").Length == 5, "list the cards (ACC1, ACC2)");
-				Assert.Equal("3 Viettel", Rows<thecaoObject>("parentThecao").Length + " " + h.Text("lblTitNapthe"));
-				h.Do("click XOC_Events HisNapxu");
+				Assert.Equal("4 Viettel", Rows<thecaoObject>("parentThecao").Length + " " + h.Text("lblTitNapthe"));
+				h.Do("click CardTab(Clone)#3 Thecao_Click");
+				h.Until(() => Rows<menhgiaObject>("parentMenhgia").Length == 4 && h.Text("lblTitNapthe") == "Vinaphone", "show Vinaphone's denominations");
+				h.Do("click CardValue(Clone) Menhgia_Click", "click XOC_Events HisNapxu");
 				Assert.True(h.Active("panelLichsuNapthe") && !h.Active("panelMucthe"));
 				Escape(h);
-				Assert.True(h.Text("titleLabel") == "NẠP XU" && h.Active("panelMucthe"));
+				Assert.True(h.Text("titleLabel") == "NẠP XU" && h.Active("panelFormNapthe"));
+				Escape(h);
+				Assert.True(h.Active("panelMucthe") && !h.Active("panelFormNapthe"));
 				Escape(h);
 				h.Until(() => !h.Active("panelNapXu"), "close it");
 

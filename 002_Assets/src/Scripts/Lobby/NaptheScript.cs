@@ -19,4 +19,15 @@ public class NaptheScript : MonoBehaviour
 	{
 		Instance = this;
 	}
+
+	public void btnNapthe_Click()
+	{
+		GameDialog okDialog = Application.loadedLevelName == "XOC" ? XOC_NetworkHandler.Instance.okDialog : LobbyView.Instance.okDialog;
+		if (iMathe.value == string.Empty)
+			okDialog.ShowDialog(TextPopup.strMathe, okDialog.HideDialog, null, "ĐÓNG");
+		else if (iSeri.value == string.Empty)
+			okDialog.ShowDialog(TextPopup.strSeri, okDialog.HideDialog, null, "ĐÓNG");
+		else
+			ACCPackageSender.SendGuiNapThe(idThecao, iMathe.value, iSeri.value);
+	}
 }

@@ -18,6 +18,14 @@ namespace Game.Model.Invoker.Function
             }
         }
 
+        public static void Purchase(string productId)
+        {
+            using (AndroidJavaClass billing = new AndroidJavaClass("com.library.billing.Billing"))
+            {
+                billing.CallStatic("purchase", productId);
+            }
+        }
+
         public static void DestroyBilling()
         {
             using (AndroidJavaClass billing = new AndroidJavaClass("com.library.billing.Billing"))

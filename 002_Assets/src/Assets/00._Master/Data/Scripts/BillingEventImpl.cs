@@ -10,4 +10,15 @@ public class BillingEventImpl : AndroidJavaProxy
     {
         this.dialog = dialog;
     }
+
+    // The product is paid: the server checks the purchase and gives its chips (ACC6).
+    public void onPurchaseSuccess(string productId, string purchaseToken)
+    {
+        ACCPackageSender.SendNapBilling(productId, purchaseToken);
+    }
+
+    public void onPurchaseFailed()
+    {
+        dialog.ShowDialog("Nạp Xu thông qua Google Billing gặp lỗi.", dialog.HideDialog, null, "ĐÓNG");
+    }
 }

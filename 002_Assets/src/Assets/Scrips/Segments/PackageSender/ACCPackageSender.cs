@@ -41,4 +41,13 @@ public class ACCPackageSender : GPacket
 		packageData.Content = "[\"" + FormatStringtoJson.FormatStringJson(cardId) + "\",\"" + FormatStringtoJson.FormatStringJson(mathe) + "\",\"" + FormatStringtoJson.FormatStringJson(seri) + "\"]";
 		NetworkModel.Instance.SendRequest(packageData);
 	}
+
+	// ACC6: top up with a Google Play purchase.
+	public static void SendNapBilling(string productId, string purchaseToken)
+	{
+		ACCPackageSender packageData = new ACCPackageSender();
+		packageData.Type = 6;
+		packageData.Content = "[\"" + FormatStringtoJson.FormatStringJson(productId) + "\",\"" + FormatStringtoJson.FormatStringJson(purchaseToken) + "\"]";
+		NetworkModel.Instance.SendRequest(packageData);
+	}
 }

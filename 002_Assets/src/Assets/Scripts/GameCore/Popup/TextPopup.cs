@@ -16,6 +16,10 @@ public class TextPopup
 	public static string strMail = "Bạn chưa nhập email";
 	public static string strInvalidMail = "Email không hợp lệ";
 
+	// Top-up: the card form.
+	public static string strMathe = "Bạn chưa nhập mã thẻ";
+	public static string strSeri = "Bạn chưa nhập số seri";
+
 	// In game: leave the desk while a round is on (yes/no dialog).
 	public static string strIsGoOut = "Ván chơi đang diễn ra. Bạn có muốn đăng ký rời bàn khi hết ván?";
 
