@@ -323,7 +323,7 @@ namespace GameServer
             if (!d.Bets.TryGetValue(a.Name, out var mine)) d.Bets[a.Name] = mine = new Dictionary<string, long>();
             mine[slot] = MyBet(d, a.Name, slot) + money;
             SaveAccounts();
-            Reply(c, p, new JsonArray(slot, money, mine[slot], true, a.Chips, Slots(d, a.Name), ""));
+            Reply(c, p, new JsonArray(slot, money, mine[slot], a.Chips > 0, a.Chips, Slots(d, a.Name), ""));
             ToDesk(d, "XOC", 1, new JsonArray(new JsonArray(a.Name, slot, money, Total(d, slot), a.Chips), "", d.Id), c);
         }
 
@@ -456,6 +456,20 @@ namespace GameServer
             var winLoss = new Dictionary<string, long>();
             var records = new Dictionary<string, JsonObject>();
             long dealerNet = 0;
+            // The round's result for a player or the dealer, kept in their history (XOC11).
+            void Record(Account a, long net, JsonObject betsJson)
+            {
+                var rec = new JsonObject
+                {
+                    ["time"] = time,
+                    ["readable_total_money"] = (net > 0 ? "+" : net < 0 ? "-" : "") + Money(Math.Abs(net)) + " Xu",
+                    ["win_slots"] = new JsonArray(win.Select(w => (JsonNode)w).ToArray()),
+                    ["bets"] = betsJson
+                };
+                records[a.Name] = rec;
+                a.Rounds.Add((JsonObject)Clone(rec));
+                if (a.Rounds.Count > 50) a.Rounds.RemoveAt(0);
+            }
             foreach (var (user, bets) in d.Bets)
             {
                 var a = Account(user);
@@ -476,21 +490,13 @@ namespace GameServer
                 a.WinLoss += net;
                 dealerNet -= net;
                 winLoss[user] = net;
-                var rec = new JsonObject
-                {
-                    ["time"] = time,
-                    ["readable_total_money"] = (net > 0 ? "+" : net < 0 ? "-" : "") + Money(Math.Abs(net)) + " Xu",
-                    ["win_slots"] = new JsonArray(win.Select(w => (JsonNode)w).ToArray()),
-                    ["bets"] = betsJson
-                };
-                records[user] = rec;
-                a.Rounds.Add((JsonObject)Clone(rec));
-                if (a.Rounds.Count > 50) a.Rounds.RemoveAt(0);
+                Record(a, net, betsJson);
             }
             if (d.Dealer != null)
             {
                 Account(d.Dealer).Chips += dealerNet;
                 winLoss[d.Dealer] = dealerNet;
+                Record(Account(d.Dealer), dealerNet, new JsonObject());
             }
 
             var winners = new JsonArray();

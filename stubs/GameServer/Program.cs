@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the console program. Args: [settings path] [--port N].
-// Runs until killed (closing standard input does not stop it); a line "msg TEXT" pushes TEXT to every player (MSG255).
+// Runs until killed (closing standard input does not stop it); a line "msg TEXT" pushes TEXT to every player (MSG255),
+// a line "deliver" delivers every pending cash-out (status 1, with a card number and serial).
 using System;
 using System.IO;
 
@@ -25,6 +26,7 @@ namespace GameServer
             while ((line = Console.ReadLine()) != null)
             {
                 if (line.StartsWith("msg ")) server.Announce(line.Substring(4));
+                else if (line == "deliver") server.Deliver();
             }
             System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             return 0;

@@ -173,6 +173,21 @@ namespace GameServer
             return new JsonObject { ["ncoin"] = a.Chips, ["error"] = code };
         }
 
+        // The console's "deliver": every pending cash-out becomes delivered (status 1) with a card number and serial made for it.
+        public void Deliver()
+        {
+            lock (gate)
+            {
+                foreach (var rec in store.Accounts.SelectMany(a => a.Cashouts).Where(x => Text(x["status"]) == "0"))
+                {
+                    rec["status"] = "1";
+                    rec["mathe"] = Random.Shared.NextInt64(100000000000, 1000000000000).ToString();
+                    rec["seri"] = Random.Shared.NextInt64(100000000000, 1000000000000).ToString();
+                }
+                SaveAccounts();
+            }
+        }
+
         void SendGift(Client c, Packet p)
         {
             var a = Account(c.User);

@@ -275,7 +275,6 @@ namespace GameServer
             if (text.Trim().Length > 0)
             {
                 a.Chat.Add(new JsonObject { ["from_username"] = a.Name, ["message"] = text });
-                a.Chat.Add(new JsonObject { ["from_username"] = "Tổng đài", ["message"] = "Tổng đài đã nhận được tin nhắn của bạn và sẽ trả lời sớm." });
                 SaveAccounts();
             }
             var rows = new JsonArray();

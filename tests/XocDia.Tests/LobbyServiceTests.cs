@@ -211,7 +211,7 @@ namespace XocDia.Tests
 				h.Do("click HelpScript TabChat_Click", "click HelpScript SendChat_Click");
 				Assert.Equal("Quý khách chưa nhập nội dung", Message(h));
 				h.Do("type textChat Cho hỏi cách nạp xu", "click HelpScript SendChat_Click");
-				h.Until(() => Shows("parentChatTongdai", "1.User", "anna", "Tổng đài"), "show the operator chat");
+				h.Until(() => Shows("parentChatTongdai", "1.User", "anna"), "show the operator chat");
 				Assert.Equal("Cho hỏi cách nạp xu", Rows("parentChatTongdai", "1.Chat")[0]);
 				h.Do("click HelpScript HotlineCall", "click HelpScript MailContact", "click HelpScript ViberCall");
 				Assert.Equal(new[] { "tel:1900 0000", "mailto:hotro@games.example", "market://details?id=com.viber.voip" },

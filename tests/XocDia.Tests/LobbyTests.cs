@@ -21,11 +21,11 @@ namespace XocDia.Tests
 			}, accounts);
 		}
 
-		// A card cash-out record of the server's history (status 0 pending, 1 card received, 2 refunded).
-		static string Card(string status, string mathe = "", string seri = "") => $$"""
-			{"customer":"anna","status":"{{status}}","url_unregister":"http://games.example/cashoutv2/historyApi.php?act=huy&type=0&id=1",
-			"type":"0","name":"Thẻ Viettel 10.000","time_process":"","price":"12000","item_kind_id":"Thẻ Viettel 10.000","mathe":"{{mathe}}",
-			"note":"","request_id":"1","item_id":"101","request_time":"01/01/2026 10:00:00","chips":"12000","image":"","seri":"{{seri}}"}
+		// A pending card cash-out record of the server's history (status 0 pending, 1 card received, 2 refunded).
+		const string Card = """
+			{"customer":"anna","status":"0","url_unregister":"http://games.example/cashoutv2/historyApi.php?act=huy&type=0&id=1",
+			"type":"0","name":"Thẻ Viettel 10.000","time_process":"","price":"12000","item_kind_id":"Thẻ Viettel 10.000","mathe":"",
+			"note":"","request_id":"1","item_id":"101","request_time":"01/01/2026 10:00:00","chips":"12000","image":"","seri":""}
 			""";
 
 		// The text of each row's label (child: the label's name in the row, null: the row itself).
@@ -200,7 +200,7 @@ namespace XocDia.Tests
 		[Fact]
 		public void CashOutHistoryListsByCategoryAndCancelGivesTheChipsBack()
 		{
-			using (Harness h = Seeded("{\"anna\":{\"CashedOut\":12000,\"Cashouts\":[" + Card("0") + "]}}", "anna:secret1:58000"))
+			using (Harness h = Seeded("{\"anna\":{\"CashedOut\":12000,\"Cashouts\":[" + Card + "]}}", "anna:secret1:58000"))
 			{
 				h.StartLoggedIn("anna", "secret1");
 				h.Do("click LobbyView OptionDoiQua_Click", "click LobbyView LsDoithuong_Click");
@@ -220,13 +220,14 @@ namespace XocDia.Tests
 		[Fact]
 		public void CashInOfAReceivedCardShowsTheRefusal()
 		{
-			using (Harness h = Seeded("{\"anna\":{\"Cashouts\":[" + Card("1", "123456789", "987654321") + "]}}", "anna:secret1:7000"))
+			using (Harness h = Seeded("{\"anna\":{\"Cashouts\":[" + Card + "]}}", "anna:secret1:7000"))
 			{
+				h.Server.Deliver();  // the server console's "deliver"
 				h.StartLoggedIn("anna", "secret1");
 				h.Do("click LobbyView OptionDoiQua_Click", "click LobbyView LsDoithuong_Click");
 				h.Until(() => h.Active("CashoutHistoryItem(Clone)"), "show the history");
-				Assert.Equal("MT: 123456789", h.Text("CashoutHistoryItem(Clone)/mathe"));
-				Assert.Equal("SN: 987654321", h.Text("CashoutHistoryItem(Clone)/seria"));
+				Assert.Matches("^MT: [0-9]{12}$", h.Text("CashoutHistoryItem(Clone)/mathe"));
+				Assert.Matches("^SN: [0-9]{12}$", h.Text("CashoutHistoryItem(Clone)/seria"));
 				Assert.True(h.Active("CashoutHistoryItem(Clone)/CashInBtn"));
 				h.Do("click CashoutHistoryItem(Clone) CashIn");
 				h.Until(() => h.Active("LobbyView/okDialog"), "show the refusal");

@@ -148,16 +148,15 @@ namespace XocDia.Tests
 				h.Until(() => Ev.isDatchip, "open the bet window after the shake", 15);
 				h.Do("click Chip3 Chip_Click", "click SlotChan EVEN_Click");
 				h.Until(() => h.Text("SlotChan/myBet") == "100", "bet all my chips");
-				h.Do("click Chip1 Chip_Click", "click SlotChan EVEN_Click");
-				h.Until(() => h.Text(Note) == "Bạn không đủ Xu để đặt cược", "refuse the bet");
-				Assert.Equal("100 0 Xu", T(h, "SlotChan/myBet", Money));
+				h.Do("click Chip1 Chip_Click", "click SlotChan EVEN_Click", "wait 1");  // sends nothing: no server refusal
+				Assert.Equal(" 100 0 Xu", T(h, Note, "SlotChan/myBet", Money));
 			}
 		}
 
 		[Fact]
 		public void DealerSellsASlotAndStandingUpWaitsForTheRoundEnd()
 		{
-			using (Harness h = new Harness(Betting(), Anna, Bob))
+			using (Harness h = new Harness(Betting(2), Anna, Bob))
 			{
 				Peer bob = new Peer(h, "bob");
 				bob.Ask(h, Peer.Sit(2));
@@ -167,10 +166,11 @@ namespace XocDia.Tests
 				h.Until(() => h.Text(Note) == "Bạn sẽ làm nhà cái từ ván sau" && !h.Active("btnDealer"), "accept (XOC4)");
 				h.Until(() => h.Text("lblLeft") == "Bán cửa chẵn", "make anna dealer (1XOC4)", 15);
 				Assert.Equal("anna", h.Text(Seat(0) + "goName"));
+				bob.Ask(h, Peer.Bet("ODD", 500));
 				bob.Ask(h, Peer.Bet("EVEN", 100));
 				h.Do("click XOC_Events BtnLeft_Click");
 				h.Until(() => h.Text(Note) == "Nhà cái đã bán cửa Chẵn, tiền cược được hoàn trả", "sell EVEN (XOC3)");
-				Assert.Equal("5N", h.Text(Seat(2) + "goChip"));
+				Assert.Equal("4.500", h.Text(Seat(2) + "goChip"));
 				bob.Await(h, "1XOC3");
 				h.Until(() => Ev.StatePlaying == 1, "the round to be on");
 				h.Do("click XOC_MenuScript BtnStandUp_Click");
@@ -178,6 +178,10 @@ namespace XocDia.Tests
 				Assert.Contains("\"anna\"", bob.Await(h, "1XOC18"));
 				h.Until(() => !Ev.isDealer && h.Active("XOC_NetworkHandler/dealer"), "hand back to the house (1XOC18)");
 				Assert.Equal("Hủy cược", h.Text("lblLeft"));
+				h.Until(() => h.Text("totalMoney") == "+500 Xu", "show the dealer's win on bob's ODD (1XOC10)");
+				h.Do("click XOC_Events History_Click");
+				h.Until(() => Ev.panelLichsu.alpha == 1f, "list my rounds (XOC11)");
+				Assert.Equal("+500 Xu", Rows<LichsuScript>("lichsuParent").Single().totalMoney.text);
 			}
 		}
 
