@@ -20,7 +20,8 @@ namespace Player
 			Host.RegisterScene("XOC", Xoc);
 		}
 
-		// The object kept across scenes: the connection watchers (ping, lost connection dialogs).
+		// The Loading scene's object kept across scenes: the connection watchers (ping, lost connection dialogs).
+		// Like the scene's other objects it comes anew with each load of Loading; the one kept from before goes.
 		static void Persistent()
 		{
 			GameObject go = Make.Obj("Network", null);
@@ -32,8 +33,9 @@ namespace Player
 
 		static void Loading()
 		{
-			if (ConnectErrorHandler.Instance == null)
-				Persistent();
+			if (ConnectErrorHandler.Instance != null)
+				Object.Destroy(ConnectErrorHandler.Instance.gameObject);
+			Persistent();
 
 			GameObject root = Make.Obj("UIRoot", null);
 			root.tag = "Stretch";

@@ -41,6 +41,8 @@ namespace XocDia.Tests
 				SaveDataInfo.IsGuest = 0;
 				h.Start();
 				h.Until(() => Application.loadedLevelName == "Lobby", "reach the Lobby through the DNS fallback");
+				Host.Run(11);
+				Assert.False(h.Active("LobbyView/ynDialog"), "a working line shows no lost-connection dialog");
 				Assert.Equal(h.Server.Port, NetworkModel.ServerPort);
 				h.Until(() => PlayerPrefs.GetInt("serverport") == h.Server.Port, "save the server config");
 				Assert.Equal(new List<string> { "file://" + dns }, RouterServer.LstUrl);
@@ -58,14 +60,16 @@ namespace XocDia.Tests
 				Host.Run(0.5f);
 				h.Do("click Slot1 BtnSitInvite_Click");
 				h.Until(() => Settings.PlayerSitting, "sit down");
-				Host.LoadScene("Loading");
-				LGIPackageSender.ReconnectToServer();
-				h.Until(() => Application.loadedLevelName == "XOC", "rejoin the desk");
-				Assert.Equal("XOC1", Settings.currentDeskId);
+				Settings.currentDeskId = null;
+				h.Do("quit");
+				Host.Reset();
+				h.Start();
+				h.Until(() => Application.loadedLevelName == "XOC" && Settings.currentDeskId == "XOC1", "rejoin the desk");
 
+				h.Do("quit");
+				Host.Reset();
 				SaveDataInfo.SessionId = "stale";
-				Host.LoadScene("Loading");
-				LGIPackageSender.ReconnectToServer();
+				h.Start();
 				h.Until(() => Application.loadedLevelName == "Lobby", "log in anew after an error answer");
 			}
 		}
@@ -84,7 +88,11 @@ namespace XocDia.Tests
 				h.Until(() => h.Active("LoadingViewModel/yNDialog"), "offer a retry", 15);
 				LoadingViewModel first = LoadingViewModel.Instance;
 				h.Do("click LoadingViewModel/yNDialog OkButton_Click");
-				h.Until(() => LoadingViewModel.Instance != first, "reload Loading");
+				h.Until(() => LoadingViewModel.Instance != first && h.Active("LoadingViewModel/yNDialog"), "offer a retry again", 15);
+				h.Server.Start();
+				NetworkModel.ServerPort = h.Server.Port;
+				h.Do("click LoadingViewModel/yNDialog OkButton_Click");
+				h.Until(() => Application.loadedLevelName == "Lobby", "reach the Lobby once the server is back", 15);
 			}
 		}
 

@@ -284,7 +284,10 @@ public class LoadingViewModel : MonoBehaviour
 
 	private IEnumerator<WaitForSeconds> RequestLoginDelay(){
 		yield return new WaitForSeconds(2f);
-		SendRequestLogin();
+		if (!SaveDataInfo.SessionId.Equals (string.Empty))
+			LGIPackageSender.ReconnectToServer ();
+		else
+			SendRequestLogin();
 	}
 	void GetConfig(GPacket pcg)
 	{

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Threading;
 using EvroZa.Anet;
 using LitJson;
 using UnityEngine;
@@ -11,6 +12,9 @@ public class NetworkModel
 	private const string SavedIpKey = "serverip";
 	private const string SavedPortKey = "serverport";
 	private const int KeptPackets = 100;
+	// ConnectErrorHandler looks for a PNG0 answer every 5 s and Update pings only every 10 s: the line is pinged in between too.
+	private const int PingMilliseconds = 2000;
+	private static readonly GPacket Ping = new GPacket { Code = "PNG", Type = 0, Content = "[]" };
 
 	public static NetworkModel Instance = new NetworkModel();
 
@@ -23,6 +27,7 @@ public class NetworkModel
 
 	public GNet gnet;
 	public readonly ConcurrentQueue<GPacket> unhandledPackets = new ConcurrentQueue<GPacket>();
+	private Timer pinger;
 
 	// Set on the reader thread when the line drops; Update (main thread) tells NetworkViewModel.
 	private volatile bool disconnected;
@@ -34,6 +39,8 @@ public class NetworkModel
 		NetworkModel model = Instance;
 		if (model.gnet != null)
 			model.gnet.Close();
+		if (model.pinger != null)
+			model.pinger.Dispose();
 		model.disconnected = false;
 		GNet net = new GNet();
 		model.gnet = net;
@@ -43,6 +50,7 @@ public class NetworkModel
 		GetAddress(out ip, out port);
 		Debug.Log("NetworkModel: connecting to " + ip + ":" + port);
 		net.Connect(ip, port);
+		model.pinger = new Timer(_ => net.Send(Ping), null, PingMilliseconds, PingMilliseconds);
 	}
 
 	public static void SaveServerAddress()
@@ -72,7 +80,7 @@ public class NetworkModel
 				NetworkViewModel.Instance.OnDisconnected();
 			return;
 		}
-		SendRequest(new GPacket { Code = "PNG", Type = 0, Content = "[]" });
+		SendRequest(Ping);
 	}
 
 	public void OnReceivedPacket(GNet gnet, GPacket packet, object context)
