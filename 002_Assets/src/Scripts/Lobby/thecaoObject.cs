@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // A card type tab of the top-up screen.
@@ -19,20 +20,10 @@ public class thecaoObject : MonoBehaviour
 
 	public void Thecao_Click()
 	{
-		switch (Application.loadedLevelName)
+		List<GameObject> tabs = Application.loadedLevelName == "XOC" ? XOC_NetworkHandler.Instance.lstGoNaptien : LobbyViewModel.Instance.lstGoNaptien;
+		for (int j = 0; j < tabs.Count; j++)
 		{
-		case "XOC":
-			for (int j = 0; j < XOC_NetworkHandler.Instance.lstGoNaptien.Count; j++)
-			{
-				XOC_NetworkHandler.Instance.lstGoNaptien[j].GetComponent<UIButton>().normalSprite = "bg_hide_hide";
-			}
-			break;
-		case "Lobby":
-			for (int j = 0; j < LobbyViewModel.Instance.lstGoNaptien.Count; j++)
-			{
-				LobbyViewModel.Instance.lstGoNaptien[j].GetComponent<UIButton>().normalSprite = "bg_hide_hide";
-			}
-			break;
+			tabs[j].GetComponent<UIButton>().normalSprite = "bg_hide_hide";
 		}
 		gameObject.GetComponent<UIButton>().normalSprite = "bg_tabnapxu";
 
