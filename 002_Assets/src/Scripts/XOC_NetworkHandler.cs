@@ -124,6 +124,9 @@ public class XOC_NetworkHandler : MonoBehaviour
     {
         Debug.Log("Billing stopped");
         BillingAndroid.DestroyBilling();
+        NetworkModel.Instance.gnet.OnRecievedPacket -= NetworkModel.Instance.OnReceivedPacket;
+        NetworkModel.Instance.gnet.OnRecievedPacket += NetworkModel.Instance.OnReceivedPacket;
+        NetworkModel.Instance.gnet.OnRecievedPacket -= OnReceived;
     }
 
     void InitializeGame()
@@ -232,7 +235,7 @@ public class XOC_NetworkHandler : MonoBehaviour
                 }
                 else if (resDetail is ErrorProperty)
                 {
-                    ErrorProperty ep = (ErrorProperty)res;
+                    ErrorProperty ep = (ErrorProperty)resDetail;
                 }
             }
         }
@@ -371,6 +374,7 @@ public class XOC_NetworkHandler : MonoBehaviour
         {
             lstThe = thecaoItem.GetListThecao(obj);
             UnityUtils.DestroyAllChildren(parentThecao);
+            lstGoNaptien.Clear();
             for (int i = 0; i < lstThe.Count; i++)
             {
                 GameObject goTab = (GameObject)Instantiate(thecaoPrf, Vector3.zero, Quaternion.identity);
@@ -1263,7 +1267,7 @@ public class XOC_NetworkHandler : MonoBehaviour
             }
             for (int j = 0; j < XOC_Events.Instance.lstAnimationCoin.Count; j++)
             {
-                XOC_Events.Instance.lstAnimationCoin[i].SetActive(false);
+                XOC_Events.Instance.lstAnimationCoin[j].SetActive(false);
             }
             XOC_Events.Instance.lstAnimationCoin[0].SetActive(true);
         }
@@ -1668,6 +1672,10 @@ public class XOC_NetworkHandler : MonoBehaviour
         {
             XOC_Events.Instance.lst31Chip.Add(go);
         }
+        else if (cua == "ODD")
+        {
+            XOC_Events.Instance.lstOddChip.Add(go);
+        }
         go.GetComponent<UISprite>().spriteName = chip;
         go.transform.parent = tfr;
         go.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -1849,6 +1857,7 @@ public class XOC_NetworkHandler : MonoBehaviour
     {
         List<PRXTangquaDetail> listCate = content.data.content.cates;
         UnityUtils.DestroyAllChildren(parentTangqua);
+        lstCateGift.Clear();
 
         for (int i = 0; i < listCate.Count; i++)
         {
@@ -2007,6 +2016,7 @@ public class XOC_NetworkHandler : MonoBehaviour
         WWW www = new WWW(tmpUrl);
         yield return www;
         txt.mainTexture = www.texture;
+        www.Dispose();
 
         yield break;
     }

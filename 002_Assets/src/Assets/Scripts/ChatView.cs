@@ -54,10 +54,10 @@ public class ChatView : MonoBehaviour
 				btnLichSu.GetComponent<UIButton> ().normalSprite = "button_Chat";
                 panelQuickChat.alpha = 0;
                 panelHisChat.alpha = 1;
+				InGameNavigation.CurrentGameState = GameState.CHAT;
 		}else{
 			StartCoroutine (XOC_NetworkHandler.Instance.MoveNotify ("Bạn cần ngồi xuống mới có thể chat",2f));
 		}
-		InGameNavigation.CurrentGameState = GameState.CHAT;
 	}
 	
 	public void CloseChatPanel(){

@@ -221,6 +221,8 @@ public class LoadingViewModel : MonoBehaviour
 			NetworkModel.ServerIp = newserver.server.ip;
 			NetworkModel.ServerPort = newserver.server.port;
 			BtnConnect_Click ();	
+		} else {
+			GetServerConfig (null);
 		}
 	}
 
@@ -337,7 +339,7 @@ public class LoadingViewModel : MonoBehaviour
 		if (json is JsonData) {
 			JsonData o = (JsonData)json;
 			string chips = StringClass.ConvertNullableObject (o [0]);
-			chips = Regex.Replace (chips, @"[$][Xu]", string.Empty);
+			chips = Regex.Replace (chips, @"[$Xu]", string.Empty);
 			UserInfo.chipsAmount = long.Parse(chips);
 		}
 	}

@@ -181,7 +181,7 @@ public class LoginNetworkHandle : MonoBehaviour {
 		if (data is JsonData)
 		{
 			JsonData dt = (JsonData)data;
-			if (dt.Count > 0)
+			if (dt.Count > 1)
 			{
 				LoginScript.Instance.oKDialog.ShowDialog(dt[1].ToString(), LoginScript.Instance.LoginAfterRegister, null, "ĐÓNG");
 			}

@@ -93,5 +93,6 @@ public class ProfileScripts : MonoBehaviour
 		{
 			texture.mainTexture = www.texture;
 		}
+		www.Dispose();
 	}
 }

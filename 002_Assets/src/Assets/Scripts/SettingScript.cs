@@ -39,6 +39,11 @@ public class SettingScript : MonoBehaviour
 		else
 			btnSound.GetComponent<UIButton>().normalSprite = "turnOff";
 
+		if(SaveDataInfo.EnableTakeScreenShot)
+			btnChupanh.GetComponent<UIButton>().normalSprite = "turnOn";
+		else
+			btnChupanh.GetComponent<UIButton>().normalSprite = "turnOff";
+
 		if(SaveDataInfo.IsFacebookAccount)
 		{
 			ChangePassBtn.SetActive(false);

@@ -88,19 +88,16 @@ public class XOC_GameObject
 		if(json[3].IsArray){
 			JsonData JData = json[3];
 			if (JData.Count > 1) {
+				objGame.WinUser = new List<string> ();
+				objGame.WinMoney = new List<string> ();
 				for (int j = 0; j < JData.Count; j++) {
-					JsonData temp = JData [j];
-					for(int i = 0; i < temp.Count; i ++){
-						JsonData Jdata = JData [i];
-						objGame.slotID = StringClass.ConvertNullableObject (Jdata [0]);
-						JsonData data = Jdata[1];
-						objGame.WinUser = new List<string> ();
-						objGame.WinMoney = new List<string> ();
-						for (int k = 0; k < data.Count; k++) {
-							JsonData jo = data [k];
-							objGame.WinUser.Add (StringClass.ConvertNullableObject (jo [0]));
-							objGame.WinMoney.Add (StringClass.ConvertNullableObject (jo [1]));
-						}
+					JsonData Jdata = JData [j];
+					objGame.slotID = StringClass.ConvertNullableObject (Jdata [0]);
+					JsonData data = Jdata[1];
+					for (int k = 0; k < data.Count; k++) {
+						JsonData jo = data [k];
+						objGame.WinUser.Add (StringClass.ConvertNullableObject (jo [0]));
+						objGame.WinMoney.Add (StringClass.ConvertNullableObject (jo [1]));
 					}
 				}
 			}
@@ -132,7 +129,7 @@ public class XOC_GameObject
 					info.Position = "-1";
 				}
 				info.AvatarUrl = StringClass.ConvertNullableObject (temp [4]);
-				if (temp [5] != null && temp [5].Count > 0 && !temp [5].Equals ((string)string.Empty)) {
+				if (temp [5] != null && !temp [5].Equals ((string)string.Empty) && temp [5].Count > 0) {
 					info.Gift = temp [5] ["url"].ToString ();
 				}
 				objGame.Players.Add(info);

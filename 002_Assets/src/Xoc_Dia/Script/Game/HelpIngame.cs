@@ -19,6 +19,7 @@ public class HelpIngame : MonoBehaviour {
 		Texture2D texture1 = Resources.Load("help1") as Texture2D;
 		help.mainTexture = texture1;
 		back.SetActive(false);
+		next.SetActive(true);
 		idx = 1;
 		ChangeDot ();
 	}

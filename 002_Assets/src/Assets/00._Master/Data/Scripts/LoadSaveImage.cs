@@ -29,6 +29,7 @@ public class LoadSaveImage : MonoBehaviour
                 offset += read;
                 remaining -= read;
             }
+            stream.Close();
             tex = new Texture2D(2, 2);
             tex.LoadImage(fileData);
         }

@@ -621,6 +621,7 @@ public class LobbyViewModel : MonoBehaviour
     {
         List<PRXTangquaDetail> cates = content.data.content.cates;
         UnityUtils.DestroyAllChildren(parentTangqua); 
+        lstCateGift.Clear();
         for (int i = 0; i < cates.Count; i++)
         {
             GameObject go = (GameObject)Instantiate(cateGiftPrf, Vector3.zero, Quaternion.identity);
@@ -777,6 +778,7 @@ public class LobbyViewModel : MonoBehaviour
         {
            lstThe= thecaoItem.GetListThecao(ob);
            UnityUtils.DestroyAllChildren(parentThecao); 
+           lstGoNaptien.Clear();
             for (int i = 0; i < lstThe.Count; i++)
             {
                 GameObject go = (GameObject)Instantiate(thecaoPrf, Vector3.zero, Quaternion.identity);
@@ -1277,6 +1279,7 @@ public class LobbyViewModel : MonoBehaviour
     {
         List<PRXLsDoithuongDetail> cates = content.data.content.cates;
         UnityUtils.DestroyAllChildren(parentLsDoithuong);
+        lstGoLsDoithuong.Clear();
         for (int i = 0; i < cates.Count; i++)
         {
             GameObject go = (GameObject)Instantiate(lsdoithuongPrf, Vector3.zero, Quaternion.identity);
@@ -1500,6 +1503,7 @@ public class LobbyViewModel : MonoBehaviour
     {
         List<PRXDoithuongDetail> cates = content.data.content.cates;
         UnityUtils.DestroyAllChildren(parentDoithuong);
+        lstGoDoithuong.Clear();
         for (int i = 0; i < cates.Count; i++)
         {
             GameObject go = (GameObject)Instantiate(doithuongPrf, Vector3.zero, Quaternion.identity);
@@ -1533,5 +1537,6 @@ public class LobbyViewModel : MonoBehaviour
         WWW www = new WWW(tmpUrl);
         yield return www;
         txt.mainTexture = www.texture;
+        www.Dispose();
     }
 }

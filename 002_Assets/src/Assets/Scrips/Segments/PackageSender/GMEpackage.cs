@@ -44,7 +44,7 @@ public class GMEPackageSender : GPacket
 	{
 	 	GMEPackageSender packageData = new GMEPackageSender();
         packageData.Type = 2;
-        packageData.Content = "[\"" + userid + "\"]";
+        packageData.Content = "[\"" + FormatStringtoJson.FormatStringJson(userid) + "\"]";
         NetworkModel.Instance.SendRequest(packageData);
 	}
 
@@ -52,7 +52,7 @@ public class GMEPackageSender : GPacket
 	{
 				GMEPackageSender packageData = new GMEPackageSender();
         packageData.Type = 3;
-        packageData.Content = "[\"" + stringfilter + "\", " + (int)type +", " + start+", "+ number+ "]";
+        packageData.Content = "[\"" + FormatStringtoJson.FormatStringJson(stringfilter) + "\", " + (int)type +", " + start+", "+ number+ "]";
         NetworkModel.Instance.SendRequest(packageData);
 	}
 	public static void SendPackage_IgnoreInvite(string userid, string deskid, DisturbType disturb){

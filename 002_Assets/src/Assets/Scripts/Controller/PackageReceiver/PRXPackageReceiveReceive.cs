@@ -70,7 +70,7 @@ public class PRXPackageReceive
                 {
                     return GetPRXDataThongbao(content);
                 }
-                if (packageReveice.ObjectList[0].Value.ToString().Contains(GetEvent))
+                if (url.Contains(GetEvent))
                 {
                     return GetPRXEvent(content);
                 }
@@ -79,11 +79,11 @@ public class PRXPackageReceive
                 {
                     return GetPRXDataTangqua(content);
                 }
-                if (packageReveice.ObjectList[0].Value.ToString().Contains(HuyDoiVP))
+                if (url.Contains(HuyDoiVP))
                 {
                     return GetPRXDataHuyVP(content);
                 }
-                if (packageReveice.ObjectList[0].Value.ToString().Contains(HuyDoiTC))
+                if (url.Contains(HuyDoiTC))
                 {
                     return GetPRXDataHuyTC(content);
                 }

@@ -17,7 +17,7 @@ public class UDTPackageSender : GPacket
         UDTPackageSender packageData = new UDTPackageSender();
         packageData.Type = 0;
         string macAdd = MacAddress.GetMACAddress();
-        packageData.Content = "[\""+ Settings.configVersion.version  + "\",\"" + Settings.configVersion.platform + "\", \"" + Settings.configVersion.deviceName + "\"," + "\"" + Settings.configVersion.chanel + "\",\"" + macAdd + "\",\"vn\"]";
+        packageData.Content = "[\""+ Settings.configVersion.version  + "\",\"" + Settings.configVersion.platform + "\", \"" + FormatStringtoJson.FormatStringJson(Settings.configVersion.deviceName) + "\"," + "\"" + Settings.configVersion.chanel + "\",\"" + macAdd + "\",\"vn\"]";
         NetworkModel.Instance.SendRequest(packageData);
     }
 

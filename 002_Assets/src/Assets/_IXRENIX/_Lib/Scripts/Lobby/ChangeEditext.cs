@@ -6,9 +6,13 @@ public class ChangeEditext : MonoBehaviour
 
 	public void OnchangEditext()
 	{
-		if (gameObject.GetComponent<UIInput>().value.Length > 1)
+		if (gameObject.GetComponent<UIInput>().value.Length > 0)
 		{
 			clearText.SetActive(true);
+		}
+		else
+		{
+			clearText.SetActive(false);
 		}
 	}
 

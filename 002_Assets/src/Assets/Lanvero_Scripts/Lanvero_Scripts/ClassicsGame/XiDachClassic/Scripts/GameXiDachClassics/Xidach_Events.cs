@@ -937,7 +937,6 @@ public class XOC_Events : MonoBehaviour
         clone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-50f, 50f), UnityEngine.Random.Range(15f, -15f), 0);
         clone.transform.localScale = new Vector3(1, 1, 1);
         clone.transform.parent = tf;
-        arr.Add(clone);
     }
 
     IEnumerator UserNhanChip(XOC_GameObject game)
@@ -990,15 +989,15 @@ public class XOC_Events : MonoBehaviour
                 if ((opPos <= 0) && (opponent.UserId == UserInfo.userId))
                 {
                     lblChiptru.gameObject.SetActive(true);
-                    if (int.Parse(opponent.WinLossMoney) > 0)
+                    if (long.Parse(opponent.WinLossMoney) > 0)
                     {
-                        lblChiptru.text = "+" + Settings.FormatMoney(int.Parse(opponent.WinLossMoney)) + " Xu";
-                        lblChiptru.color = new Color(255, 222, 0);
+                        lblChiptru.text = "+" + Settings.FormatMoney(long.Parse(opponent.WinLossMoney)) + " Xu";
+                        lblChiptru.color = new Color(255 / 255f, 222 / 255f, 0);
                     }
-                    else if (int.Parse(opponent.WinLossMoney) < 0)
+                    else if (long.Parse(opponent.WinLossMoney) < 0)
                     {
-                        lblChiptru.text = "-" + Settings.FormatMoney(Mathf.Abs(int.Parse(opponent.WinLossMoney))) + " Xu";
-                        lblChiptru.color = new Color(200, 200, 200);
+                        lblChiptru.text = "-" + Settings.FormatMoney(Math.Abs(long.Parse(opponent.WinLossMoney))) + " Xu";
+                        lblChiptru.color = new Color(200 / 255f, 200 / 255f, 200 / 255f);
                     }
                     else
                     {
@@ -1010,15 +1009,15 @@ public class XOC_Events : MonoBehaviour
                     if (opponent.UserId == UserInfo.userId)
                     {
                         lblChiptru.gameObject.SetActive(true);
-                        if (int.Parse(opponent.WinLossMoney) > 0)
+                        if (long.Parse(opponent.WinLossMoney) > 0)
                         {
-                            lblChiptru.text = "+" + Settings.FormatMoney(int.Parse(opponent.WinLossMoney)) + " Xu";
-                            lblChiptru.color = new Color(255, 222, 0);
+                            lblChiptru.text = "+" + Settings.FormatMoney(long.Parse(opponent.WinLossMoney)) + " Xu";
+                            lblChiptru.color = new Color(255 / 255f, 222 / 255f, 0);
                         }
-                        else if (int.Parse(opponent.WinLossMoney) < 0)
+                        else if (long.Parse(opponent.WinLossMoney) < 0)
                         {
-                            lblChiptru.text = "-" + Settings.FormatMoney(Mathf.Abs(int.Parse(opponent.WinLossMoney))) + " Xu";
-                            lblChiptru.color = new Color(200, 200, 200);
+                            lblChiptru.text = "-" + Settings.FormatMoney(Math.Abs(long.Parse(opponent.WinLossMoney))) + " Xu";
+                            lblChiptru.color = new Color(200 / 255f, 200 / 255f, 200 / 255f);
                         }
                         else
                         {
@@ -1031,15 +1030,15 @@ public class XOC_Events : MonoBehaviour
                         {
                             Slots[opPos].playerInfo.goChip.GetComponentInChildren<UILabel>().text = Settings.FormatMoney(long.Parse(game.Players[i].HatDe));
                             Slots[opPos].playerInfo.goChipTru.SetActive(true);
-                            if (int.Parse(opponent.WinLossMoney) > 0)
+                            if (long.Parse(opponent.WinLossMoney) > 0)
                             {
-                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().text = "+" + Settings.FormatMoney(int.Parse(opponent.WinLossMoney)) + " Xu";
-                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().color = new Color(255, 222, 0);
+                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().text = "+" + Settings.FormatMoney(long.Parse(opponent.WinLossMoney)) + " Xu";
+                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().color = new Color(255 / 255f, 222 / 255f, 0);
                             }
-                            else if (int.Parse(opponent.WinLossMoney) < 0)
+                            else if (long.Parse(opponent.WinLossMoney) < 0)
                             {
-                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().text = "-" + Settings.FormatMoney(Mathf.Abs(int.Parse(opponent.WinLossMoney))) + " Xu";
-                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().color = new Color(200, 200, 200);
+                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().text = "-" + Settings.FormatMoney(Math.Abs(long.Parse(opponent.WinLossMoney))) + " Xu";
+                                Slots[opPos].playerInfo.goChipTru.GetComponentInChildren<UILabel>().color = new Color(200 / 255f, 200 / 255f, 200 / 255f);
                             }
                             else
                             {
@@ -1182,7 +1181,7 @@ public class XOC_Events : MonoBehaviour
     {
         Slots[slot].playerInfo.goChipTru.SetActive(true);
         Slots[slot].playerInfo.goChipTru.GetComponentInChildren<UILabel>().text = "+" + Settings.FormatMoney(money) + " Xu";
-        Slots[slot].playerInfo.goChipTru.GetComponentInChildren<UILabel>().color = new Color(255, 222, 0);
+        Slots[slot].playerInfo.goChipTru.GetComponentInChildren<UILabel>().color = new Color(255 / 255f, 222 / 255f, 0);
         yield return new WaitForSeconds(1);
         Slots[slot].playerInfo.goChipTru.SetActive(false);
     }
@@ -1504,9 +1503,10 @@ public class XOC_Events : MonoBehaviour
     IEnumerator Wait()
     {
         yield return new WaitForSeconds(0.5f);
-        Application.CaptureScreenshot(System.DateTime.Now.ToString("dd_HH-mm-ss") + ".png");
+        string fileName = System.DateTime.Now.ToString("dd_HH-mm-ss") + ".png";
+        Application.CaptureScreenshot(fileName);
 
-        StartCoroutine(XOC_NetworkHandler.Instance.MoveNotify(Application.persistentDataPath + "/" + System.DateTime.Now.ToString("dd_HH-mm-ss") + ".png", 3f));
+        StartCoroutine(XOC_NetworkHandler.Instance.MoveNotify(Application.persistentDataPath + "/" + fileName, 3f));
     }
     #endregion
     #endregion
@@ -1995,19 +1995,22 @@ public class XOC_Events : MonoBehaviour
         for (int i = 0; i < lstKetThuc.lstTouser.Count; i++)
         {
             GameObject go = Instantiate(giftPrf, Vector3.zero, Quaternion.identity) as GameObject;
-            go.transform.parent = Slots[GetSlotIndex(lstKetThuc.fromUser)].transform;
+            go.transform.parent = GetSlotIndex(lstKetThuc.fromUser) >= 0 ? Slots[GetSlotIndex(lstKetThuc.fromUser)].transform : StandPos;
             int NguoiTang = GetSlotIndex(lstKetThuc.fromUser);
-            Slots[NguoiTang].playerInfo.goChip.GetComponent<UILabel>().text = Settings.FormatMoney(long.Parse(lstKetThuc.HatDe));
+            if (NguoiTang >= 0)
+                Slots[NguoiTang].playerInfo.goChip.GetComponent<UILabel>().text = Settings.FormatMoney(long.Parse(lstKetThuc.HatDe));
             go.transform.localScale = new Vector3(1, 1, 1);
             go.transform.localPosition = Vector3.zero;
 
             string gif = lstKetThuc.urlGift;
             int NguoiNhan = GetSlotIndex(lstKetThuc.lstTouser[i]);
-            if (NguoiNhan > 0)
+            if (NguoiNhan >= 0)
             {
                 UITexture gifs = Slots[NguoiNhan].playerInfo.goGif;
                 StartCoroutine(SendChip(go, gif, gifs));
             }
+            else
+                Destroy(go);
         }
     }
 
