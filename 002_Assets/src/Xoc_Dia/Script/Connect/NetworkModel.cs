@@ -44,8 +44,6 @@ public class NetworkModel
 		model.disconnected = false;
 		GNet net = new GNet();
 		model.gnet = net;
-		net.OnRecievedPacket += model.OnReceivedPacket;
-		net.OnConnectError += model.OnConnectError;
 
 		string ip;
 		int port;
