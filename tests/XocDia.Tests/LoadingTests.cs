@@ -34,7 +34,7 @@ namespace XocDia.Tests
 			using (Harness h = new Harness(s => s.Dns = new List<string> { "file://" + dns }, "anna:secret1:7000"))
 			{
 				File.WriteAllText(dns, "{\"server\":{\"ip\":\"127.0.0.1\",\"port\":" + h.Server.Port + "},\"dns\":[]}");
-				RouterServer.SaveDNS(new List<string> { "file://" + dns });
+				RouterServer.SaveDNS(new List<string> { "file://" + dns + "-gone", "file://" + dns });
 				NetworkModel.ServerPort = FreePort();
 				SaveDataInfo.UserName = "anna";
 				SaveDataInfo.Password = "secret1";

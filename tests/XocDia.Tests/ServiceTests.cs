@@ -44,6 +44,11 @@ namespace XocDia.Tests
 				GMEInviteData found = GMEPackageReceive.FindOtherUser((JsonData)Json.Convert(answers["0GME3"].Content));
 				Assert.Equal(1, found.CountPlayer);
 				Assert.Equal("9000", found.LstPlayer[0].HatDe);
+
+				lock (answers) answers.Clear();
+				GMEPackageSender.SendPackage_FindOtherUser("b\"o", FindUserType.USERNAME, 0, 10);
+				h.Until(() => { lock (answers) return answers.ContainsKey("0GME3"); }, "search for a name with a quote");
+				Assert.Equal(0, GMEPackageReceive.FindOtherUser((JsonData)Json.Convert(answers["0GME3"].Content)).CountPlayer);
 			}
 		}
 

@@ -44,6 +44,14 @@ namespace XocDia.Tests
 			Assert.Equal("Convert Json Error", error.Value.ToString());
 		}
 
+		[Fact]
+		public void RoundEndKeepsTheWinnersOfEverySlot()
+		{
+			XOC_GameObject end = XOC_GameObject.UserEvent_Ketthuc(JsonMapper.ToObject("[3,[1,1,0,0],[\"EVEN\",\"1-3\"],[[\"EVEN\",[[\"anna\",20]]],[\"1-3\",[[\"bob\",50],[\"cid\",30]]]],[],[0],\"XOC1\"]"));
+			Assert.Equal(new[] { "anna", "bob", "cid" }, end.WinUser);
+			Assert.Equal(new[] { "20", "50", "30" }, end.WinMoney);
+		}
+
 		[Theory]
 		[InlineData(0, "0")]
 		[InlineData(999, "999")]

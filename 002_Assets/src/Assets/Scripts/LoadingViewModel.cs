@@ -222,7 +222,7 @@ public class LoadingViewModel : MonoBehaviour
 			NetworkModel.ServerPort = newserver.server.port;
 			BtnConnect_Click ();	
 		} else {
-			GetServerConfig (null);
+			SwitchServer ();
 		}
 	}
 
