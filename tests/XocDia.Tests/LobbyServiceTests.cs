@@ -105,8 +105,11 @@ namespace XocDia.Tests
 		{
 			using (Harness h = InLobby())
 			{
-				h.Do("click LobbyView Profile_Click", "click LobbyView Gif_Click");
+				// A double tap asks twice: the second answer draws the tabs again.
+				h.Do("click LobbyView Profile_Click", "click LobbyView Gif_Click", "click LobbyView Gif_Click");
 				h.Until(() => Shows("parentTangqua", "cateName", "HOA", "ĐỒ UỐNG") && Shows("parentItemTangqua", "vatpham", "Hoa hồng", "Hoa hướng dương"), "list the gifts");
+				Host.Run(1);
+				Assert.Equal("bg_tabnapxu", LobbyViewModel.Instance.parentTangqua.transform.GetChild(0).GetComponent<UIButton>().normalSprite);
 				h.Do("click GiftCategory(Clone)#2 cate_Click");
 				h.Until(() => Shows("parentItemTangqua", "vatpham", "Cà phê", "Bia"), "list the drinks");
 				h.Do("click GiftItem(Clone)#2 Vatpham_Click");
