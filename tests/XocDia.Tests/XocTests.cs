@@ -247,6 +247,9 @@ namespace XocDia.Tests
 				h.Do("click Slot2/PlayerSeat(Clone) Gif_Click");
 				h.Until(() => Rows<TangquaItem>("parentItemTangqua").Length == 2, "list the gifts (PRX)");
 				Assert.Equal(new[] { "HOA", "ĐỒ UỐNG" }, Rows<TangquaObject>("parentTangqua").Select(c => c.cateName.text));
+				h.Do("click GiftCategory(Clone)#2 cate_Click", "click Slot2/PlayerSeat(Clone) Gif_Click");
+				h.Until(() => Rows<TangquaItem>("parentItemTangqua").Select(i => i.name).FirstOrDefault() == "Hoa hồng", "list the gifts again (PRX)");
+				Assert.Equal("bg_tabnapxu", Rows<TangquaObject>("parentTangqua")[0].GetComponent<UIButton>().normalSprite);
 				h.Do("click GiftItem(Clone) Vatpham_Click");
 				Assert.Equal("Mua tặng bob (500 Xu)", h.Text("giftDialog/lbBuyme"));
 				h.Do("click giftDialog BuyMe_Click");
@@ -268,6 +271,9 @@ namespace XocDia.Tests
 				Assert.Equal("4 Viettel", Rows<thecaoObject>("parentThecao").Length + " " + h.Text("lblTitNapthe"));
 				h.Do("click CardTab(Clone)#3 Thecao_Click");
 				h.Until(() => Rows<menhgiaObject>("parentMenhgia").Length == 4 && h.Text("lblTitNapthe") == "Vinaphone", "show Vinaphone's denominations");
+				h.Do("click XOC_Events Napxu_Click");
+				h.Until(() => Rows<menhgiaObject>("parentMenhgia").Length == 5 && h.Text("lblTitNapthe") == "Viettel", "list the cards again (ACC1, ACC2)");
+				Assert.Equal("bg_tabnapxu", Rows<thecaoObject>("parentThecao")[0].GetComponent<UIButton>().normalSprite);
 				h.Do("click CardValue(Clone) Menhgia_Click", "click XOC_Events HisNapxu");
 				Assert.True(h.Active("panelLichsuNapthe") && !h.Active("panelMucthe"));
 				Escape(h);
@@ -303,6 +309,9 @@ namespace XocDia.Tests
 				Assert.Equal("1 help4 False white_dot white_dot white_dot green_dot", help.helpPanel.alpha + " " + help.help.mainTexture.name + " " + h.Active("HelpIngame/next") + " " + string.Join(" ", help.lstDot.Select(d => d.spriteName)));
 				Escape(h);
 				Assert.Equal(0f, help.helpPanel.alpha);
+				h.Do("click HelpIngame HelpClick");
+				Assert.True(h.Active("HelpIngame/next"));
+				Escape(h);
 				Escape(h);
 				Assert.Equal(Vector3.one, Host.FindObject("Menu").transform.localScale);
 				Escape(h);
