@@ -213,7 +213,7 @@ namespace GameServer
             SaveAccounts();
             Reply(c, p, new JsonObject { ["code"] = 0, ["data"] = new JsonObject { ["money"] = a.Chips } });
             var d = DeskOf(c.DeskId);
-            if (d != null && PosOf(d, a.Name) >= 0)
+            if (d != null)
                 ToDesk(d, "TSA", 0, new JsonObject
                 {
                     ["url"] = url,

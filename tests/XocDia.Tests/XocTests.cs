@@ -257,6 +257,12 @@ namespace XocDia.Tests
 				Assert.Equal("6.500 Xu 6.500", T(h, Money, Seat(1) + "goChip"));
 				Assert.False(h.Active("panelQuatang") || h.Active("giftDialog"));
 				h.Until(() => Said(h, 1, "Tặng bạn một bông hoa hồng"), "say its message");
+				h.Do("click XOC_MenuScript BtnStandUp_Click");
+				h.Until(() => !Settings.PlayerSitting && !h.Active(Seat(2) + "goGif/GiftFly(Clone)"), "stand up (FENSANOR7)");
+				h.Do("click Slot2/PlayerSeat(Clone) Gif_Click");
+				h.Until(() => Rows<TangquaItem>("parentItemTangqua").Length == 2, "list the gifts (PRX)");
+				h.Do("click GiftItem(Clone) Vatpham_Click", "click giftDialog BuyMe_Click");
+				h.Until(() => h.Active(Seat(2) + "goGif/GiftFly(Clone)"), "fly a watcher's gift (TSA0, 1TSA0)");
 			}
 		}
 
