@@ -1995,8 +1995,8 @@ public class XOC_Events : MonoBehaviour
         for (int i = 0; i < lstKetThuc.lstTouser.Count; i++)
         {
             GameObject go = Instantiate(giftPrf, Vector3.zero, Quaternion.identity) as GameObject;
-            go.transform.parent = GetSlotIndex(lstKetThuc.fromUser) >= 0 ? Slots[GetSlotIndex(lstKetThuc.fromUser)].transform : StandPos;
             int NguoiTang = GetSlotIndex(lstKetThuc.fromUser);
+            go.transform.parent = NguoiTang >= 0 ? Slots[NguoiTang].transform : StandPos;
             if (NguoiTang >= 0)
                 Slots[NguoiTang].playerInfo.goChip.GetComponent<UILabel>().text = Settings.FormatMoney(long.Parse(lstKetThuc.HatDe));
             go.transform.localScale = new Vector3(1, 1, 1);
