@@ -1227,28 +1227,28 @@ public class XOC_Events : MonoBehaviour
         if (total <= 0) return store;
 
         // count level 4
-        long quantity = (long)(total / coin4);
+        long quantity = total / coin4;
         if (quantity < available_chip) available_chip -= quantity; else { quantity = available_chip; available_chip = 0; }
         if (quantity > 0) total -= quantity * coin4;
         store[0] = (int)quantity;
         if (available_chip <= 0 || total < coin1) return store;
 
         // count level 3
-        quantity = (long)(total / coin3);
+        quantity = total / coin3;
         if (quantity < available_chip) available_chip -= quantity; else { quantity = available_chip; available_chip = 0; }
         if (quantity > 0) total -= quantity * coin3;
         store[1] = (int)quantity;
         if (available_chip <= 0 || total < coin1) return store;
 
         // count level 2
-        quantity = (long)(total / coin2);
+        quantity = total / coin2;
         if (quantity < available_chip) available_chip -= quantity; else { quantity = available_chip; available_chip = 0; }
         if (quantity > 0) total -= quantity * coin2;
         store[2] = (int)quantity;
         if (available_chip <= 0 || total < coin1) return store;
 
         // count level 1
-        quantity = (long)(total / coin1);
+        quantity = total / coin1;
         if (quantity < available_chip) available_chip -= quantity; else { quantity = available_chip; available_chip = 0; }
         if (quantity > 0) total -= quantity * coin1;
         store[3] = (int)quantity;
