@@ -496,8 +496,7 @@ public class XOC_Events : MonoBehaviour
             }
 
             // lay so chip dat
-            long tong = long.Parse(game.moneyBet);
-            int[] quy = CountingChip(tong);
+            int[] quy = CountingChip(long.Parse(game.moneyBet));
             // tao các chip
             for (int _i = 0; _i < quy[0]; _i++)
             {
@@ -1303,8 +1302,7 @@ public class XOC_Events : MonoBehaviour
 
         isBet = bool.Parse(game.checkBet);
 
-        long tong = long.Parse(game.moneyBet);
-        int[] quy = CountingChip(tong);
+        int[] quy = CountingChip(long.Parse(game.moneyBet));
         for (int _i = 0; _i < quy[0]; _i++)
         {
             GameObject clone = Instantiate(prfChip, Vector3.zero, Quaternion.identity) as GameObject;
@@ -1587,14 +1585,12 @@ public class XOC_Events : MonoBehaviour
                 }
                 else
                 {
-                    Texture2D tex = Resources.Load("avata") as Texture2D;
-                    texture.mainTexture = tex;
+                    texture.mainTexture = Resources.Load("avata") as Texture2D;
                 }
             }
             else
             {
-                Texture2D tex = Resources.Load("avata") as Texture2D;
-                texture.mainTexture = tex;
+                texture.mainTexture = Resources.Load("avata") as Texture2D;
             }
         }
     }
@@ -2006,8 +2002,7 @@ public class XOC_Events : MonoBehaviour
             int NguoiNhan = GetSlotIndex(lstKetThuc.lstTouser[i]);
             if (NguoiNhan >= 0)
             {
-                UITexture gifs = Slots[NguoiNhan].playerInfo.goGif;
-                StartCoroutine(SendChip(go, gif, gifs));
+                StartCoroutine(SendChip(go, gif, Slots[NguoiNhan].playerInfo.goGif));
             }
             else
                 Destroy(go);
@@ -2039,14 +2034,12 @@ public class XOC_Events : MonoBehaviour
                 }
                 else
                 {
-                    Texture2D tex = Resources.Load("gif") as Texture2D;
-                    texture.mainTexture = tex;
+                    texture.mainTexture = Resources.Load("gif") as Texture2D;
                 }
             }
             else
             {
-                Texture2D tex = Resources.Load("gif") as Texture2D;
-                texture.mainTexture = tex;
+                texture.mainTexture = Resources.Load("gif") as Texture2D;
             }
         }
 
