@@ -366,12 +366,12 @@ public class XOC_Events : MonoBehaviour
         }
     }
 
-    IEnumerator SetNotify(GameObject game, string text)
+    IEnumerator SetNotify(GameObject notice, string text)
     {
-        game.SetActive(true);
-        game.GetComponentInChildren<UILabel>().text = text;
+        notice.SetActive(true);
+        notice.GetComponentInChildren<UILabel>().text = text;
         yield return new WaitForSeconds(2.5f);
-        game.SetActive(false);
+        notice.SetActive(false);
     }
 
     IEnumerator WaitDatx2()
@@ -856,11 +856,11 @@ public class XOC_Events : MonoBehaviour
     {
         yield return new WaitForSeconds(2);
         List<List<GameObject>> removeList = new List<List<GameObject>>();
-        foreach (string s in dicSLot.Keys)
+        foreach (string slotId in dicSLot.Keys)
         {
-            if (!game.WinSlot.Contains(s))
+            if (!game.WinSlot.Contains(slotId))
             {
-                removeList.Add(dicSLot[s]);
+                removeList.Add(dicSLot[slotId]);
             }
         }
 
@@ -1986,23 +1986,23 @@ public class XOC_Events : MonoBehaviour
         InGameNavigation.CurrentGameState = GameState.TANGQUA;
     }
 
-    public void UserEvent_Gift(XOC_GameObject lstKetThuc)
+    public void UserEvent_Gift(XOC_GameObject gift)
     {
-        for (int i = 0; i < lstKetThuc.lstTouser.Count; i++)
+        for (int i = 0; i < gift.lstTouser.Count; i++)
         {
             GameObject go = Instantiate(giftPrf, Vector3.zero, Quaternion.identity) as GameObject;
-            int NguoiTang = GetSlotIndex(lstKetThuc.fromUser);
+            int NguoiTang = GetSlotIndex(gift.fromUser);
             go.transform.parent = NguoiTang >= 0 ? Slots[NguoiTang].transform : StandPos;
             if (NguoiTang >= 0)
-                Slots[NguoiTang].playerInfo.goChip.GetComponent<UILabel>().text = Settings.FormatMoney(long.Parse(lstKetThuc.HatDe));
+                Slots[NguoiTang].playerInfo.goChip.GetComponent<UILabel>().text = Settings.FormatMoney(long.Parse(gift.HatDe));
             go.transform.localScale = new Vector3(1, 1, 1);
             go.transform.localPosition = Vector3.zero;
 
-            string gif = lstKetThuc.urlGift;
-            int NguoiNhan = GetSlotIndex(lstKetThuc.lstTouser[i]);
+            string urlGift = gift.urlGift;
+            int NguoiNhan = GetSlotIndex(gift.lstTouser[i]);
             if (NguoiNhan >= 0)
             {
-                StartCoroutine(SendChip(go, gif, Slots[NguoiNhan].playerInfo.goGif));
+                StartCoroutine(SendChip(go, urlGift, Slots[NguoiNhan].playerInfo.goGif));
             }
             else
                 Destroy(go);
