@@ -1490,7 +1490,7 @@ public class XOC_Events : MonoBehaviour
     {
         if (SaveDataInfo.EnableTakeScreenShot)
         {
-            StartCoroutine(Wait());
+            StartCoroutine(TakeScreenShot());
         }
         else
         {
@@ -1498,7 +1498,7 @@ public class XOC_Events : MonoBehaviour
         }
     }
 
-    IEnumerator Wait()
+    IEnumerator TakeScreenShot()
     {
         yield return new WaitForSeconds(0.5f);
         string fileName = System.DateTime.Now.ToString("dd_HH-mm-ss") + ".png";
@@ -1567,12 +1567,12 @@ public class XOC_Events : MonoBehaviour
             {
                 item.goName.GetComponent<UILabel>().text = game.Players[i].UserId;
                 item.goChip.GetComponent<UILabel>().text = Settings.FormatMoney(long.Parse(game.Players[i].HatDe));
-                UpdateCharInfoEnumerator(go, game.Players[i].AvatarUrl);
+                ShowAvatar(go, game.Players[i].AvatarUrl);
             }
         }
     }
 
-    private void UpdateCharInfoEnumerator(GameObject go, string avata)
+    private void ShowAvatar(GameObject go, string avata)
     {
         UITexture texture = go.GetComponent<XOC_PlayerScript>().goAvatar.GetComponent<UITexture>();
         if (texture != null)
@@ -2002,14 +2002,14 @@ public class XOC_Events : MonoBehaviour
             int NguoiNhan = GetSlotIndex(gift.lstTouser[i]);
             if (NguoiNhan >= 0)
             {
-                StartCoroutine(SendChip(go, urlGift, Slots[NguoiNhan].playerInfo.goGif));
+                StartCoroutine(SendGift(go, urlGift, Slots[NguoiNhan].playerInfo.goGif));
             }
             else
                 Destroy(go);
         }
     }
 
-    IEnumerator SendChip(GameObject go, string urlGift, UITexture gif)
+    IEnumerator SendGift(GameObject go, string urlGift, UITexture gif)
     {
         // show avatar
         UITexture texture = go.GetComponent<UITexture>();
