@@ -507,10 +507,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -528,10 +527,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -549,10 +547,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -577,10 +574,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -599,10 +595,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     okDialog.ShowDialog(error.Property[0].Value.ToString(), OnShowInfo_OkClick, null, "ĐÓNG");
@@ -626,10 +621,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -668,10 +662,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -1042,10 +1035,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         else
         {
             Settings.PlayerSitting = false;
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 if (error.Property.Count == 1)
                 {
                     OnShowInfo_OkClick();
@@ -1072,10 +1064,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     OnShowInfo_OkClick();
@@ -1117,11 +1108,10 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
 
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     OnShowInfo_OkClick();
@@ -1552,11 +1542,10 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
 
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     OnShowInfo_OkClick();
