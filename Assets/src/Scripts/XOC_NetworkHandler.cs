@@ -206,7 +206,7 @@ public class XOC_NetworkHandler : MonoBehaviour
 
     	//Tang qua
     	this.processPackets.Add("0TSA0", this.ReceiveGift);
-        this.processPackets.Add("1TSA0", this.EvenGift);
+        this.processPackets.Add("1TSA0", this.EventGift);
         this.processPackets.Add("1LVL0", this.EventUser_Exp);
         this.processPackets.Add("1LVL1", this.LevelUp);
 
@@ -522,8 +522,8 @@ public class XOC_NetworkHandler : MonoBehaviour
         if (obj is JsonData)
         {
             JsonData js = (JsonData)obj;
-            ServerObject gObjHis = ServerObject.GetGameObject_OverDealer(js);
-            XOC_Events.Instance.GetListOverDealer(gObjHis);
+            ServerObject overDealers = ServerObject.GetGameObject_OverDealer(js);
+            XOC_Events.Instance.GetListOverDealer(overDealers);
         }
         else if (obj is ErrorObject)
         {
@@ -770,10 +770,10 @@ public class XOC_NetworkHandler : MonoBehaviour
             if (gObj.deskId.Equals(Settings.currentDeskId))
             {
                 XOC_Events.Instance.tbCenter.transform.localScale = Vector3.zero;
-                GameObject[] gObject = GameObject.FindGameObjectsWithTag("chip");
-                for (int i = 0; i < gObject.Length; i++)
+                GameObject[] chips = GameObject.FindGameObjectsWithTag("chip");
+                for (int i = 0; i < chips.Length; i++)
                 {
-                    Destroy(gObject[i]);
+                    Destroy(chips[i]);
                 }
                 XOC_Events.Instance.ClearWhenFinish();
                 if (XOC_Events.Instance.sprSpinTime.transform.localScale == Vector3.one)
@@ -1266,7 +1266,7 @@ public class XOC_NetworkHandler : MonoBehaviour
 
         StartCoroutine(WaitShowTime(serverObject.spinTime));
 
-        int slotLengh = 0;
+        int chanCount = 0;
         for (int i = 0; i < serverObject.Historys.Count; i++)
         {
             if (serverObject.Historys.Count > i)
@@ -1274,7 +1274,7 @@ public class XOC_NetworkHandler : MonoBehaviour
                 lstHistory[i].SetActive(true);
                 if (serverObject.Historys[i] == 0)
                 {
-                    slotLengh++;
+                    chanCount++;
                     lstHistory[i].GetComponent<UISprite>().spriteName = "his_chan";
                 }
                 else
@@ -1283,8 +1283,8 @@ public class XOC_NetworkHandler : MonoBehaviour
                 }
             }
         }
-        lblHisChan.text = slotLengh.ToString();
-        lblHisLe.text = (serverObject.Historys.Count - slotLengh).ToString();
+        lblHisChan.text = chanCount.ToString();
+        lblHisLe.text = (serverObject.Historys.Count - chanCount).ToString();
         XOC_Events.Instance.StatePlaying = serverObject.StatePlayingXOC;
 
         for (int j = 0; j < XOC_Events.Instance.Slots.Count; j++)
@@ -1973,7 +1973,7 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
     }
 
-    void EvenGift(GPacket pcg)
+    void EventGift(GPacket pcg)
     {
         object obj = Json.Convert(pcg.Content);
 
