@@ -146,8 +146,7 @@ public class XOC_NetworkHandler : MonoBehaviour
     {
         while (queue.Count > 0)
         {
-            GPacket packetGet = queue.Dequeue();
-            Process(packetGet);
+            Process(queue.Dequeue());
         }
     }
 
@@ -230,8 +229,7 @@ public class XOC_NetworkHandler : MonoBehaviour
                 object resDetail = Json.Convert<PackageSender.ANCDetailObject>(pcg.Content);
                 if (resDetail is PackageSender.ANCDetailObject)
                 {
-                    PackageSender.ANCDetailObject jsDetail = (PackageSender.ANCDetailObject)resDetail;
-                    ShowMailDetail(jsDetail);
+                    ShowMailDetail((PackageSender.ANCDetailObject)resDetail);
                 }
                 else if (resDetail is ErrorProperty)
                 {
@@ -1898,8 +1896,7 @@ public class XOC_NetworkHandler : MonoBehaviour
             }
             else
             {
-                Texture2D texture = Resources.Load(string.Empty) as Texture2D;
-                item.mainTexture = texture;
+                item.mainTexture = Resources.Load(string.Empty) as Texture2D;
             }
         }
     }
@@ -2001,8 +1998,7 @@ public class XOC_NetworkHandler : MonoBehaviour
         MD5 m = new MD5();
         string namefile = LoadSaveImage.ToHexString(m.Hash(url));
         string fileName = Application.persistentDataPath + "/" + namefile + ".png";
-        string tmpUrl = url;
-        WWW www = new WWW(tmpUrl);
+        WWW www = new WWW(url);
         yield return www;
         txt.mainTexture = www.texture;
         www.Dispose();
