@@ -361,19 +361,18 @@ public class LobbyViewModel : MonoBehaviour
             ErrorObject err = (ErrorObject)output;
             if (err is ErrorObject)
             {
-                ErrorObject obj = err;
-                if (obj.Property.Count > 0)
+                if (err.Property.Count > 0)
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
-                if (obj.Property.Count > 2)
+                if (err.Property.Count > 2)
                 {
-                    if (obj.Property[2].Value.GetJsonType() == JsonType.Object)
+                    if (err.Property[2].Value.GetJsonType() == JsonType.Object)
                     {
 
-                        UserInfo.chipsAmount = long.Parse(obj.Property[2].Value["money"].ToString());
+                        UserInfo.chipsAmount = long.Parse(err.Property[2].Value["money"].ToString());
                         LobbyView.Instance.chip.text = Settings.FormatMoney(UserInfo.chipsAmount) + " Xu";
                         ProfileScripts.Instance.chip.text = Settings.FormatMoney(UserInfo.chipsAmount) + " Xu";
                     }
@@ -396,20 +395,18 @@ public class LobbyViewModel : MonoBehaviour
             ErrorObject err = (ErrorObject)output;
             if (err is ErrorObject)
             {
-                ErrorObject obj = err;
-                if (obj.Property.Count > 0)
+                if (err.Property.Count > 0)
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
             }
         }
     }
     private void ReceivePRX88(GPacket packet)
     {
-        string data = packet.Content;
-        string a = data.Replace("http://localhost", "http://lobby.example");
+        string a = packet.Content.Replace("http://localhost", "http://lobby.example");
 
         object data1 = PRXPackageReceive.GetPRXDataObject(a);
         if (data1 != null)
@@ -579,15 +576,14 @@ public class LobbyViewModel : MonoBehaviour
         JsonData contents = data.data.content;
         if (contents is JsonData)
         {
-            JsonData list = contents;
             UnityUtils.DestroyAllChildren(parentItemEvent); 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < contents.Count; i++)
             {
                 GameObject go = (GameObject)Instantiate(itemEventPrf, Vector3.zero, Quaternion.identity);
                 EventScript user = go.GetComponent<EventScript>();
-                UpdateItem(list[i][5].ToString(), user.item);
-                user.lbEvent.text = list[i][1].ToString();//event name
-                user.url = list[i][4].ToString();// moreInfo
+                UpdateItem(contents[i][5].ToString(), user.item);
+                user.lbEvent.text = contents[i][1].ToString();//event name
+                user.url = contents[i][4].ToString();// moreInfo
                 go.transform.parent = parentItemEvent.transform;
                 go.transform.localScale = new Vector3(1f, 1f, 1f);
                 go.transform.localPosition = new Vector3((i % 5) * xOffEvent, (i / 5) * yOffEvent, 0f);
@@ -656,12 +652,11 @@ public class LobbyViewModel : MonoBehaviour
             ErrorObject err = (ErrorObject)ob;
             if (err is ErrorObject)
             {
-                ErrorObject obj = err;
-                if (obj.Property.Count > 0)
+                if (err.Property.Count > 0)
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
             }
         }
@@ -690,12 +685,11 @@ public class LobbyViewModel : MonoBehaviour
             ErrorObject err = (ErrorObject)ob;
             if (err is ErrorObject)
             {
-                ErrorObject obj = err;
-                if (obj.Property.Count > 0)
+                if (err.Property.Count > 0)
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
             }
         }
@@ -723,12 +717,11 @@ public class LobbyViewModel : MonoBehaviour
             ErrorObject err = (ErrorObject)ob;
             if (err is ErrorObject)
             {
-                ErrorObject obj = err;
-                if (obj.Property.Count > 0)
+                if (err.Property.Count > 0)
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
             }
         }
@@ -959,18 +952,17 @@ public class LobbyViewModel : MonoBehaviour
             ErrorObject err = (ErrorObject)ob;
             if (err is ErrorObject)
             {
-                ErrorObject obj = err;
-                if (obj.Property.Count == 2)
+                if (err.Property.Count == 2)
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[1].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[1].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
                 else
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
             }
         }
@@ -1204,12 +1196,11 @@ public class LobbyViewModel : MonoBehaviour
             ErrorObject err = (ErrorObject)ob;
             if (err is ErrorObject)
             {
-                ErrorObject obj = err;
-                if (obj.Property.Count > 0)
+                if (err.Property.Count > 0)
                 {
                     LobbyView.Instance.OnShowInfo_OkClick();
                     LobbyView.Instance.OnShowInfo_HuyClick();
-                    LobbyView.Instance.okDialog.ShowDialog(obj.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
+                    LobbyView.Instance.okDialog.ShowDialog(err.Property[0].Value.ToString(), LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
                 }
             }
             SaveDataInfo.UserName = string.Empty;
@@ -1494,8 +1485,7 @@ public class LobbyViewModel : MonoBehaviour
                     return;
                 }
             }
-            Texture2D test = Resources.Load("avata") as Texture2D;
-            item.mainTexture = test;
+            item.mainTexture = Resources.Load("avata") as Texture2D;
         }
     }
 
@@ -1533,8 +1523,7 @@ public class LobbyViewModel : MonoBehaviour
         if(url.Contains("link:///")){
             url=url.Substring(8);
         }
-        string tmpUrl = url; 
-        WWW www = new WWW(tmpUrl);
+        WWW www = new WWW(url);
         yield return www;
         txt.mainTexture = www.texture;
         www.Dispose();
