@@ -630,7 +630,7 @@ public class LobbyViewModel : MonoBehaviour
             go.transform.localPosition = startCateGiftPosition +
                         new Vector3(i * xOffCategift, 0f, 0f);
         }
-        PRXPackageSender.SendPackage_GetItemTangqua((string)cates[0].url);
+        PRXPackageSender.SendPackage_GetItemTangqua(cates[0].url);
         lstCateGift[0].GetComponent<UIButton>().normalSprite = "bg_tabnapxu";
         LobbyView.Instance.ShowLoading(true);
     }
@@ -1513,7 +1513,7 @@ public class LobbyViewModel : MonoBehaviour
             go.transform.localScale = new Vector3(1f, 1f, 1f);
             go.transform.localPosition = startDoithuongPosition + new Vector3(i%4 * xOffDoithuong, 0f, 0f);
         }
-        PRXPackageSender.SendPackage_GetItemDoithuong((string)cates[0].url);
+        PRXPackageSender.SendPackage_GetItemDoithuong(cates[0].url);
         lstGoDoithuong[0].GetComponent<UIButton>().normalSprite = "bg_tabnapxu";
         LobbyView.Instance.ShowLoading(true);
     }    
