@@ -387,8 +387,8 @@ public class LobbyViewModel : MonoBehaviour
         object output = Json.Convert(pcg.Content);
         if (output is JsonData)
         {
-            JsonData ouput = (JsonData)output;
-            CCU.text = ouput[0].ToString()+ " người online";
+            JsonData data = (JsonData)output;
+            CCU.text = data[0].ToString()+ " người online";
         }
         else
         {
@@ -406,9 +406,9 @@ public class LobbyViewModel : MonoBehaviour
     }
     private void ReceivePRX88(GPacket packet)
     {
-        string a = packet.Content.Replace("http://localhost", "http://lobby.example");
+        string content = packet.Content.Replace("http://localhost", "http://lobby.example");
 
-        object data1 = PRXPackageReceive.GetPRXDataObject(a);
+        object data1 = PRXPackageReceive.GetPRXDataObject(content);
         if (data1 != null)
         {
             if (data1 is PRXData<PRXGameAssetContent>)
@@ -580,10 +580,10 @@ public class LobbyViewModel : MonoBehaviour
             for (int i = 0; i < contents.Count; i++)
             {
                 GameObject go = (GameObject)Instantiate(itemEventPrf, Vector3.zero, Quaternion.identity);
-                EventScript user = go.GetComponent<EventScript>();
-                UpdateItem(contents[i][5].ToString(), user.item);
-                user.lbEvent.text = contents[i][1].ToString();//event name
-                user.url = contents[i][4].ToString();// moreInfo
+                EventScript eventItem = go.GetComponent<EventScript>();
+                UpdateItem(contents[i][5].ToString(), eventItem.item);
+                eventItem.lbEvent.text = contents[i][1].ToString();//event name
+                eventItem.url = contents[i][4].ToString();// moreInfo
                 go.transform.parent = parentItemEvent.transform;
                 go.transform.localScale = new Vector3(1f, 1f, 1f);
                 go.transform.localPosition = new Vector3((i % 5) * xOffEvent, (i / 5) * yOffEvent, 0f);
@@ -1069,9 +1069,9 @@ public class LobbyViewModel : MonoBehaviour
 
                         for (int j = 0, lengthJ = arrayId.Count; j < lengthJ; j++)
                         {
-                            string s = arrayId[j].Value.Trim();
+                            string readId = arrayId[j].Value.Trim();
 
-                            if (s.Equals(thisId))
+                            if (readId.Equals(thisId))
                             {
                                 count--;
                                 break;
