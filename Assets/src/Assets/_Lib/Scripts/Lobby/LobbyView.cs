@@ -611,8 +611,7 @@ public class LobbyView : MonoBehaviour
 			}
 			else
 			{
-				Texture2D tempTexture = Resources.Load("avata") as Texture2D;
-				avata.mainTexture = (Texture)tempTexture;
+				avata.mainTexture = Resources.Load("avata") as Texture2D;
 			}
 		}
         
@@ -625,8 +624,7 @@ public class LobbyView : MonoBehaviour
             }
             else
             {
-                Texture2D tempTexture = Resources.Load("avata") as Texture2D;
-                ProfileScripts.Instance.avata.mainTexture = (Texture)tempTexture;
+                ProfileScripts.Instance.avata.mainTexture = Resources.Load("avata") as Texture2D;
             }
         }
 	}
