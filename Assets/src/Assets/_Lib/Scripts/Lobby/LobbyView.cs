@@ -583,13 +583,13 @@ public class LobbyView : MonoBehaviour
 
 		if(ProfileScripts.Instance.username != null)
 		{
-			string temp = UserInfo.userId;
-			if(temp.Length > 10)
+			string shownName = UserInfo.userId;
+			if(shownName.Length > 10)
 			{
-				temp = temp.Substring(0, 10);
-				temp += "...";
+				shownName = shownName.Substring(0, 10);
+				shownName += "...";
 			}
-			ProfileScripts.Instance.username.text = temp.ToUpper();
+			ProfileScripts.Instance.username.text = shownName.ToUpper();
 		}
 		
 		if(ProfileScripts.Instance.chip != null)
