@@ -62,10 +62,10 @@ public class LoadingViewModel : MonoBehaviour
 		TextAsset udt = Resources.Load("UDT") as TextAsset;
         if (udt != null)
         {
-            ConfigVersion p = JsonMapper.ToObject<ConfigVersion>(udt.text);
-            if (p != null)
+            ConfigVersion config = JsonMapper.ToObject<ConfigVersion>(udt.text);
+            if (config != null)
             {
-                Settings.configVersion = p;
+                Settings.configVersion = config;
                 Settings.configVersion.platform = "android";
                 Settings.configVersion.deviceName = SystemInfo.deviceName;
             }

@@ -38,20 +38,20 @@ public class TangquaItem : MonoBehaviour {
 			TangquaProcess.Instance.lbBuyme.text = "Mua tặng "+ProfileScripts.Instance.user+" ("+Settings.FormatMoney(xuSend)+" Xu)";
 
 			
-			int a = 0;
+			int seatedCount = 0;
 			for(int b=0;b<XOC_Events.Instance.Slots.Count;b++)
 			{
 				if((XOC_Events.Instance.Slots[b].playerInfo != null))
 				{
 					ProfileScripts.Instance.lstUser.Add(XOC_Events.Instance.Slots[b].playerInfo.Me.UserId);
-					a++;
+					seatedCount++;
 				}
 			}
 			
-			if(a>0)
+			if(seatedCount>0)
 			{
 				TangquaProcess.Instance.btnAll.SetActive(true);
-				TangquaProcess.Instance.lbBuyOpp.text = "Mua tặng tất cả ("+Settings.FormatMoney(a*xuSend)+" Xu)";
+				TangquaProcess.Instance.lbBuyOpp.text = "Mua tặng tất cả ("+Settings.FormatMoney(seatedCount*xuSend)+" Xu)";
 			}
 			break;
 		}

@@ -47,13 +47,13 @@ public class ThongbaoItem : MonoBehaviour {
 			}
 			else
 			{
-				for(int i=0, cc = arr.Count, cc_1 = cc - 1;i<cc;i ++)
+				for(int i=0, count = arr.Count, lastIndex = count - 1;i<count;i ++)
 				{
 					if(arr[i].Value.Trim().Equals(idMssDetail))
 					{
 						break;
 					}
-					if(i == cc_1)
+					if(i == lastIndex)
 					{
 						arr.Add(idMssDetail);
 						Settings.SaveReadMsgId();

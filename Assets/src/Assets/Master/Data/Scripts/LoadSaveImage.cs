@@ -36,12 +36,12 @@ public class LoadSaveImage : MonoBehaviour
         return tex;
     }
 
-    public static string ToHexString(byte[] hex)
+    public static string ToHexString(byte[] bytes)
     {
-        if (hex == null) return null;
-        if (hex.Length == 0) return string.Empty;
+        if (bytes == null) return null;
+        if (bytes.Length == 0) return string.Empty;
         System.Text.StringBuilder s = new System.Text.StringBuilder();
-        foreach (byte b in hex)
+        foreach (byte b in bytes)
         {
             s.Append(b.ToString("x2"));
         }

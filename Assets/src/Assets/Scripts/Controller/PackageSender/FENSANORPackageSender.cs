@@ -53,11 +53,11 @@ public class FENSANORPackageSender : GPacket
         NetworkModel.Instance.SendRequest(packageData);
     }
 
-    public static void SendPackageViewRoom(Desk deskId)
+    public static void SendPackageViewRoom(Desk desk)
     {
         FENSANORPackageSender packageData = new FENSANORPackageSender();
         packageData.Type = 5;
-        packageData.Content = "[\"" + deskId.DeskId + "\"]";
+        packageData.Content = "[\"" + desk.DeskId + "\"]";
         NetworkModel.Instance.SendRequest(packageData);
     }
 
