@@ -16,7 +16,7 @@ public class MessageRunner : MonoBehaviour {
 		else
 		{
 			LobbyViewModel.Instance.isMessNgang = true;
-			PackageSender.ANCPackageData.SendPackage_DetailAnnounce(aNCData.id.ToString());
+			PackageSender.ANCPackageData.SendPackage_DetailAnnounce(aNCData.id);
 		}
 	}
 
