@@ -64,8 +64,7 @@ namespace GamePushNotification
 
             using (AndroidJavaClass wrapper_static = new AndroidJavaClass("com.library.ActivityAction"))
             {
-                String notification = wrapper_static.CallStatic<string>("getExtra", a, "notify");
-                return notification;
+                return wrapper_static.CallStatic<string>("getExtra", a, "notify");
             }
         }
     }
