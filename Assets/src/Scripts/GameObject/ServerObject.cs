@@ -47,7 +47,6 @@ public class ServerObject
 	public static ServerObject GetServerObjectViewXoc(JsonData jsonObject){
 		ServerObject obj = new ServerObject();
 		if(jsonObject != null && jsonObject.Count == 8){
-			obj = new ServerObject();
 			obj.StatePlayingXOC = int.Parse(StringClass.ConvertNullableObject(jsonObject[0]));
 			obj.Blind = StringClass.ConvertNullableObject(jsonObject[1]);
 			if(jsonObject[2].IsArray){
@@ -78,44 +77,42 @@ public class ServerObject
 
 	public static ServerObject GetGameObject_ListStandView(JsonData json){
 		ServerObject obj = new ServerObject ();
-		List<OpponentObject> viewCount = new List<OpponentObject> ();
+		List<OpponentObject> players = new List<OpponentObject> ();
 		if(json.IsArray){
-			JsonData jd = json;
-			obj.viewCount = jd.Count;
-			for(int i = 0; i < jd.Count; i++){
-				if(jd[i].IsArray){	
+			obj.viewCount = json.Count;
+			for(int i = 0; i < json.Count; i++){
+				if(json[i].IsArray){	
 					OpponentObject OP = new OpponentObject();
-					JsonData data = jd[i];
+					JsonData data = json[i];
 					OP.UserId = StringClass.ConvertNullableObject (data [0]);
 					OP.HatDe = StringClass.ConvertNullableObject (data [1]);
 					OP.AvatarUrl = StringClass.ConvertNullableObject (data [2]);
 					OP.Gift = StringClass.ConvertNullableObject (data [3]);
-					viewCount.Add (OP);
+					players.Add (OP);
 				}
 			}
 		}
-		obj.Players = viewCount.ToArray ();
+		obj.Players = players.ToArray ();
 		return obj;
 	}
 
 	public static ServerObject GetGameObject_OverDealer(JsonData json){
 		ServerObject obj = new ServerObject ();
-		List<OpponentObject> viewCount = new List<OpponentObject> ();
+		List<OpponentObject> players = new List<OpponentObject> ();
 		if(json.IsArray){
-			JsonData jd = json;
-			obj.viewCount = jd.Count;
-			for(int i = 0; i < jd.Count; i++){
-				if(jd[i].IsArray){	
+			obj.viewCount = json.Count;
+			for(int i = 0; i < json.Count; i++){
+				if(json[i].IsArray){	
 					OpponentObject OP = new OpponentObject();
-					JsonData data = jd[i];
+					JsonData data = json[i];
 					OP.UserId = StringClass.ConvertNullableObject (data [0]);
 					OP.HatDe = StringClass.ConvertNullableObject (data [1]);
 					OP.slotBet = StringClass.ConvertNullableObject (data [2]);
-					viewCount.Add (OP);
+					players.Add (OP);
 				}
 			}
 		}
-		obj.Players = viewCount.ToArray ();
+		obj.Players = players.ToArray ();
 		return obj;
 	}
 
