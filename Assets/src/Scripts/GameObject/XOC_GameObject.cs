@@ -123,13 +123,13 @@ public class XOC_GameObject
 				info.UserId = StringClass.ConvertNullableObject(temp[0]);
 				info.WinLossMoney = StringClass.ConvertNullableObject(temp[1]);
 				info.HatDe = StringClass.ConvertNullableObject(temp[2]);
-				if (temp [3] != null && !temp [3].Equals ((string)string.Empty)) {
+				if (temp [3] != null && !temp [3].Equals (string.Empty)) {
 					info.Position = StringClass.ConvertNullableObject (temp [3]);
 				} else {
 					info.Position = "-1";
 				}
 				info.AvatarUrl = StringClass.ConvertNullableObject (temp [4]);
-				if (temp [5] != null && !temp [5].Equals ((string)string.Empty) && temp [5].Count > 0) {
+				if (temp [5] != null && !temp [5].Equals (string.Empty) && temp [5].Count > 0) {
 					info.Gift = temp [5] ["url"].ToString ();
 				}
 				objGame.Players.Add(info);
@@ -191,11 +191,10 @@ public class XOC_GameObject
 	{
 		List<XOC_GameObject> arrItems = new List<XOC_GameObject>();
 		if(json.IsArray){
-			JsonData JData = json;
-			for(int i = 0; i < JData.Count; i ++){
-				if(JData[i].IsArray){
+			for(int i = 0; i < json.Count; i ++){
+				if(json[i].IsArray){
 					XOC_GameObject objInfo = new XOC_GameObject();
-					JsonData temp = JData[i];
+					JsonData temp = json[i];
 					objInfo.slotID = StringClass.ConvertNullableObject(temp[0]);
 					objInfo.betRate = int.Parse(StringClass.ConvertNullableObject(temp[1]));
 					objInfo.totalBet = StringClass.ConvertNullableObject(temp[2]);
@@ -210,10 +209,9 @@ public class XOC_GameObject
 	{
 		XOC_GameObject objGame = new XOC_GameObject();
 		if(json[0].IsArray){
-			JsonData JData = json;
-			for(int i = 0; i < JData.Count; i ++){
-				if(JData[i].IsArray){
-					JsonData temp = JData[i];
+			for(int i = 0; i < json.Count; i ++){
+				if(json[i].IsArray){
+					JsonData temp = json[i];
 					objGame.UserId = StringClass.ConvertNullableObject(temp[0]);
 					objGame.slotBet = StringClass.ConvertNullableObject(temp[1]);
 					objGame.moneyBet = StringClass.ConvertNullableObject(temp[2]);
@@ -223,7 +221,7 @@ public class XOC_GameObject
 			}
 		}
 		objGame.msg = StringClass.ConvertNullableObject(json[1]);
-		if (json.Count > 2 && json[2] != null && !json[2].Equals((string)string.Empty)) {
+		if (json.Count > 2 && json[2] != null && !json[2].Equals(string.Empty)) {
 			objGame.deskId = StringClass.ConvertNullableObject(json[2]);
 		}
 		return objGame;
@@ -263,11 +261,10 @@ public class XOC_GameObject
 	{
 		List<XOC_GameObject> arrItems = new List<XOC_GameObject>();
 		if(json.IsArray){
-			JsonData JData = json;
-			for(int i = 0; i < JData.Count; i ++){
-				if(JData[i].IsArray){
+			for(int i = 0; i < json.Count; i ++){
+				if(json[i].IsArray){
 					XOC_GameObject objInfo = new XOC_GameObject();
-					JsonData temp = JData[i];
+					JsonData temp = json[i];
 					objInfo.slotID = StringClass.ConvertNullableObject(temp[0]);
 					objInfo.repay = StringClass.ConvertNullableObject(temp[1]);
 					objInfo.totalBet = StringClass.ConvertNullableObject(temp[2]);
