@@ -91,9 +91,9 @@ public class XOC_GameObject
 				objGame.WinUser = new List<string> ();
 				objGame.WinMoney = new List<string> ();
 				for (int j = 0; j < JData.Count; j++) {
-					JsonData Jdata = JData [j];
-					objGame.slotID = StringClass.ConvertNullableObject (Jdata [0]);
-					JsonData data = Jdata[1];
+					JsonData winSlot = JData [j];
+					objGame.slotID = StringClass.ConvertNullableObject (winSlot [0]);
+					JsonData data = winSlot[1];
 					for (int k = 0; k < data.Count; k++) {
 						JsonData jo = data [k];
 						objGame.WinUser.Add (StringClass.ConvertNullableObject (jo [0]));
@@ -102,9 +102,9 @@ public class XOC_GameObject
 				}
 			}
 			else{
-				JsonData j = JData [0];
-				objGame.slotID = StringClass.ConvertNullableObject (j [0]);
-				JsonData data = j[1];
+				JsonData winSlot = JData [0];
+				objGame.slotID = StringClass.ConvertNullableObject (winSlot [0]);
+				JsonData data = winSlot[1];
 				objGame.WinUser = new List<string> ();
 				objGame.WinMoney = new List<string> ();
 				for (int k = 0; k < data.Count; k++) {
@@ -330,44 +330,44 @@ public class XOC_GameObject
 		objGame.deskId = StringClass.ConvertNullableObject(json[4]);
 		return objGame;
 	}
-	public static XOC_GameObject UserEvent_ShowResults(JsonData json2) {
-		JsonData jo = json2 [0];
+	public static XOC_GameObject UserEvent_ShowResults(JsonData json) {
+		JsonData jo = json [0];
 		XOC_GameObject g = new XOC_GameObject ();
 		g.time = jo [0] ["time"].ToString ();
-		JsonData JD2 = jo [0] ["win_slots"];
+		JsonData winSlots = jo [0] ["win_slots"];
 		g.winslots = new List<string> ();
-		for (int i = 0; i < JD2.Count; i++) {
-			g.winslots.Add (JD2 [i].ToString ());
+		for (int i = 0; i < winSlots.Count; i++) {
+			g.winslots.Add (winSlots [i].ToString ());
 		}
 
 		JsonData results = jo [0] ["results"];
 		for (int i = 0; i < results.Count; i++) {
 			for (int j = 0; j < results [UserInfo.userId].Count; j++) {
 				g.readable_total_money = results [UserInfo.userId] ["readable_total_money"].ToString ();
-				JsonData jo3 = results [UserInfo.userId] [ "bets"];
-				for (int k = 0; k < jo3.Count; k++) {
-					if (jo3.ObjectList[k].Key == "ODD") {
-						g.mOdd = jo3 ["ODD"] [0].ToString ();
+				JsonData bets = results [UserInfo.userId] [ "bets"];
+				for (int k = 0; k < bets.Count; k++) {
+					if (bets.ObjectList[k].Key == "ODD") {
+						g.mOdd = bets ["ODD"] [0].ToString ();
 					}
-					if (jo3.ObjectList[k].Key == "EVEN") {
-						g.mEven = jo3 ["EVEN"] [0].ToString ();
+					if (bets.ObjectList[k].Key == "EVEN") {
+						g.mEven = bets ["EVEN"] [0].ToString ();
 					}
-					if (jo3.ObjectList[k].Key == "1-3") {
-						g.m13 = jo3 ["1-3"] [0].ToString ();
+					if (bets.ObjectList[k].Key == "1-3") {
+						g.m13 = bets ["1-3"] [0].ToString ();
 					}
-					if (jo3.ObjectList[k].Key == "3-1") {
-						g.m31 = jo3 ["3-1"] [0].ToString ();
+					if (bets.ObjectList[k].Key == "3-1") {
+						g.m31 = bets ["3-1"] [0].ToString ();
 					}
-					if (jo3.ObjectList[k].Key == "0-4") {
-						g.m04 = jo3 ["0-4"] [0].ToString ();
+					if (bets.ObjectList[k].Key == "0-4") {
+						g.m04 = bets ["0-4"] [0].ToString ();
 					}
-					if (jo3.ObjectList[k].Key == "4-0") {
-						g.m40 = jo3 ["4-0"] [0].ToString ();
+					if (bets.ObjectList[k].Key == "4-0") {
+						g.m40 = bets ["4-0"] [0].ToString ();
 					}
 				}
 			}
 		}
-		g.deskId = StringClass.ConvertNullableObject(json2[1]);
+		g.deskId = StringClass.ConvertNullableObject(json[1]);
 		return g;
 	}
 	public static List<XOC_GameObject> GetGameObject_History(JsonData json) {
@@ -376,10 +376,10 @@ public class XOC_GameObject
 			XOC_GameObject xoc = new XOC_GameObject ();
 			xoc.time = json [i] ["time"].ToString ();
 			xoc.lsMoney = json [i] ["readable_total_money"].ToString ();
-			JsonData JD2 = json [i] ["win_slots"];
+			JsonData winSlots = json [i] ["win_slots"];
 			xoc.winslots = new List<string> ();
-			for (int j = 0; j < JD2.Count; j++) {
-				xoc.winslots.Add (JD2 [j].ToString ());
+			for (int j = 0; j < winSlots.Count; j++) {
+				xoc.winslots.Add (winSlots [j].ToString ());
 			}
 			JsonData JData = json [i] ["bets"];
 			for (int k = 0; k < JData.Count; k++) {
