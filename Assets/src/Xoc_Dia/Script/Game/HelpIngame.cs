@@ -16,8 +16,7 @@ public class HelpIngame : MonoBehaviour {
 	public void HelpClick(){
 		InGameNavigation.CurrentGameState = GameState.HELP;
 		helpPanel.alpha = 1;
-		Texture2D texture1 = Resources.Load("help1") as Texture2D;
-		help.mainTexture = texture1;
+		help.mainTexture = Resources.Load("help1") as Texture2D;
 		back.SetActive(false);
 		next.SetActive(true);
 		idx = 1;
@@ -37,8 +36,7 @@ public class HelpIngame : MonoBehaviour {
 		if (idx==4) 
 			next.SetActive (false);
 		ChangeDot ();
-		Texture2D texture1 = Resources.Load("help"+idx) as Texture2D;
-		help.mainTexture = texture1;
+		help.mainTexture = Resources.Load("help"+idx) as Texture2D;
 	}
 
 	public void PrevClick(){
@@ -48,8 +46,7 @@ public class HelpIngame : MonoBehaviour {
 		ChangeDot ();
 		if(idx<4)
 			next.SetActive(true);
-		Texture2D texture1 = Resources.Load("help"+idx) as Texture2D;
-		help.mainTexture = texture1;
+		help.mainTexture = Resources.Load("help"+idx) as Texture2D;
 	}
 
 	private void ChangeDot(){
