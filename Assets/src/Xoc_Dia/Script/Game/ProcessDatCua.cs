@@ -65,7 +65,7 @@ public class ProcessDatCua : MonoBehaviour {
 		betMoney = System.Int64.Parse(money);
 
 		int i;
-		string index = gameObject.name.Substring(4).ToString();
+		string index = gameObject.name.Substring(4);
 		i = int.Parse(index);
 		if(gameObject.name == "Chip"+i){
 			for(int j=0; j<XOC_Events.Instance.lstAnimationCoin.Count; j++){
