@@ -47,7 +47,7 @@ public class NetworkViewModel : MonoBehaviour
     {
         try
         {
-            bool isSuccess = NetworkModel.Instance.gnet.Close();
+            NetworkModel.Instance.gnet.Close();
         }
         catch (Exception ex)
         {
@@ -69,9 +69,9 @@ public class NetworkViewModel : MonoBehaviour
 		if (isStopServer)
 			return;
 		Debug.Log ("Mất kết nối đến máy chủ rồi, chán éo chịu đc");
-		string x = Application.loadedLevelName;
+		string levelName = Application.loadedLevelName;
 		GameDialog dialog = null;
-		switch(x){
+		switch(levelName){
 		case "XOC":
 			dialog = XOC_NetworkHandler.Instance.okDialog;
 			break;
