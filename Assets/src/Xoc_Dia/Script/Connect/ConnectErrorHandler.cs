@@ -100,24 +100,24 @@ public class ConnectErrorHandler : MonoBehaviour {
 		}
 	}
 
-	public void GetDialog(out GameDialog log){
-		log = null;
+	public void GetDialog(out GameDialog dialog){
+		dialog = null;
 		switch (Application.loadedLevelName) {
 		case "Loading":
-			log = LoadingViewModel.Instance.yNDialog;
+			dialog = LoadingViewModel.Instance.yNDialog;
 			break;
 		case "Login":
-			log = LoginScript.Instance.yNDialog;
+			dialog = LoginScript.Instance.yNDialog;
 			break;
 		case "XOC":
 			XOC_NetworkHandler.Instance.OnShowInfo_OkClick();
 			XOC_NetworkHandler.Instance.OnShowInfo_HuyClick();
-			log = XOC_NetworkHandler.Instance.ynDialog;
+			dialog = XOC_NetworkHandler.Instance.ynDialog;
 			break;
 		case "Lobby":
 			LobbyView.Instance.OnShowInfo_OkClick();
 			LobbyView.Instance.OnShowInfo_HuyClick();
-			log = LobbyView.Instance.ynDialog;
+			dialog = LobbyView.Instance.ynDialog;
 			break;
 		default:
 			break;
