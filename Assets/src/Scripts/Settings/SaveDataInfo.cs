@@ -9,7 +9,7 @@ public class SaveDataInfo
 	private const string SessionIdKey = "sessionid";
 	private const string PasswordKey = "password";
 	private const string IsGuestKey = "isGuest";
-	private const string IsFacebook = "isFB";
+	private const string IsFacebookKey = "isFB";
 	private const string TakeScreenShotKey = "takeScreenShot";
 	private const string EnableSoundKey = "enableSound";
 	private const string EnableVibrationKey = "enableVibration";
@@ -117,9 +117,9 @@ public class SaveDataInfo
 	{
 		get
 		{
-			if(PlayerPrefs.HasKey(IsFacebook))
+			if(PlayerPrefs.HasKey(IsFacebookKey))
 			{
-				return PlayerPrefs.GetInt(IsFacebook) != 0;
+				return PlayerPrefs.GetInt(IsFacebookKey) != 0;
 			}
 			
 			return false;
@@ -127,7 +127,7 @@ public class SaveDataInfo
 		
 		set
 		{
-			PlayerPrefs.SetInt(IsFacebook, value ? 1 : 0);
+			PlayerPrefs.SetInt(IsFacebookKey, value ? 1 : 0);
 		}
 	}
 	
