@@ -940,16 +940,16 @@ namespace UnityEngine
 					co.waitFor = co;
 					continue;
 				}
-				object y = top.Current;
-				if (y is IEnumerator nested)
+				object yielded = top.Current;
+				if (yielded is IEnumerator nested)
 				{
 					co.stack.Push(nested);
 					co.waitFor = co;
 					continue;
 				}
-				co.waitFor = y;
+				co.waitFor = yielded;
 				co.yieldFrame = frame;
-				if (y is WaitForSeconds wait)
+				if (yielded is WaitForSeconds wait)
 					co.resumeAt = Now + wait.seconds;
 			}
 		}
