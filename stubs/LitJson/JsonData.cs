@@ -43,8 +43,7 @@ namespace LitJson
 
         internal static JsonData FromLong(long value)
         {
-            JsonType t = value >= int.MinValue && value <= int.MaxValue ? JsonType.Int : JsonType.Long;
-            return new JsonData { type = t, longValue = value };
+            return new JsonData { type = value >= int.MinValue && value <= int.MaxValue ? JsonType.Int : JsonType.Long, longValue = value };
         }
 
         internal static JsonData FromDouble(double value)

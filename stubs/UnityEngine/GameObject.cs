@@ -123,8 +123,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>()
 		{
 			Type type = typeof(T);
-			Component c = Find(type) ?? FindInChildren(tr, type, true) ?? FindInChildren(tr, type, false) ?? Blank(type);
-			return (T)(object)c;
+			return (T)(object)(Find(type) ?? FindInChildren(tr, type, true) ?? FindInChildren(tr, type, false) ?? Blank(type));
 		}
 
 		static Component FindInChildren(Transform t, Type type, bool activeOnly)
