@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XocDia.Tests
 {
-	// Jobs 1-4: the Loading scene, the connection and its fallbacks.
+	// The Loading scene, the connection and its fallbacks.
 	public class LoadingTests
 	{
 		[Fact]

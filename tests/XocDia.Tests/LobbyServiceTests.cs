@@ -10,7 +10,7 @@ using Xunit;
 
 namespace XocDia.Tests
 {
-	// Jobs 17-23: the Lobby's mailbox, gifts, settings, help, events, log out, server messages, navigation.
+	// The Lobby's mailbox, gifts, settings, help, events, log out, server messages, navigation.
 	public class LobbyServiceTests
 	{
 		static Harness InLobby(Action<ServerSettings> configure = null, string account = "anna:secret1:7000")

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace XocDia.Tests
 {
-	// Jobs 9-16: the Lobby and its screens (play, profile, top-up, cash-out and its history, top lists).
+	// The Lobby and its screens (play, profile, top-up, cash-out and its history, top lists).
 	public class LobbyTests
 	{
 		// seed: {"name": {account members}, ...} merged into the accounts file before the server reads it.

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace XocDia.Tests
 {
-	// Jobs 5-8: the Login scene.
+	// The Login scene.
 	public class LoginTests
 	{
 		static Harness AtLogin(params string[] accounts)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace XocDia.Tests
 {
-	// Jobs 31-32: the calls with no screen of their own.
+	// The calls with no screen of their own.
 	public class ServiceTests
 	{
 		[Fact]

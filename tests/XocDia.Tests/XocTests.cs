@@ -10,7 +10,7 @@ using Xunit;
 
 namespace XocDia.Tests
 {
-	// Jobs 24-30: the XOC scene on desk XOC1 (blind 10, chips 10/50/100/500, 100 Xu to sit; seat 0 is the dealer's).
+	// The XOC scene on desk XOC1 (blind 10, chips 10/50/100/500, 100 Xu to sit; seat 0 is the dealer's).
 	public class XocTests
 	{
 		const string Anna = "anna:secret1:7000", Bob = "bob:secret1:5000", Money = "XOC_Events/lblMoneyMe", Note = "notify/text";
