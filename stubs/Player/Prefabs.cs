@@ -32,8 +32,7 @@ namespace Player
 		{
 			// LobbyViewModel.deskPrf: a desk row (Desk.GetListDesk), tapped with Room_Click.
 			DeskRow = New("DeskRow");
-			DeskGameObject desk = DeskRow.AddComponent<DeskGameObject>();
-			desk.bgDesk = DeskRow.AddComponent<UISprite>();
+			DeskRow.AddComponent<DeskGameObject>().bgDesk = DeskRow.AddComponent<UISprite>();
 
 			// LobbyViewModel.newUserPrf (NSU0).
 			NewUser = New("NewUser");
@@ -61,8 +60,7 @@ namespace Player
 
 			// Top-up: card type tabs (ACC1), denominations (ACC2), history rows (fin.php).
 			CardTab = Tab<thecaoObject>("CardTab");
-			GameObject isNew = Make.Obj("gNew", CardTab, false);
-			CardTab.GetComponent<thecaoObject>().gNew = isNew;
+			CardTab.GetComponent<thecaoObject>().gNew = Make.Obj("gNew", CardTab, false);
 			CardValue = Tab<menhgiaObject>("CardValue");
 			TopupHistoryRow = New("TopupHistoryRow");
 			TopupHistoryRow.AddComponent<LichSuNapthe>();
@@ -95,8 +93,7 @@ namespace Player
 			// XOC_Events.prfChip: a chip on the table, tagged "chip" (destroyed by tag at round start and end).
 			Chip = New("Chip");
 			Chip.tag = "chip";
-			ChipInfo info = Chip.AddComponent<ChipInfo>();
-			info.trfChip = Chip.transform;  // the code sets the slot it lies on; this keeps a blank child off each chip
+			Chip.AddComponent<ChipInfo>().trfChip = Chip.transform;  // the code sets the slot it lies on; this keeps a blank child off each chip
 			Chip.AddComponent<UISprite>();
 
 			// XOC_Events.giftPrf: a gift flying to a seat (1TSA0).

@@ -124,18 +124,15 @@ namespace Player
 			view.btnnapxu.AddComponent<HideIfNotShow>();
 
 			// The desk list and the announcements marquee.
-			UIScrollView desks = Make.Comp<UIScrollView>("scrollViewDesk", go);
-			view.scrollViewDesk = desks.gameObject;
+			view.scrollViewDesk = Make.Comp<UIScrollView>("scrollViewDesk", go).gameObject;
 			GameObject deskGrid = Make.Obj("DeskGrid", view.scrollViewDesk);
 			deskGrid.AddComponent<UIGrid>();
 			view.scrollMessNgang = Make.Obj("scrollMessNgang", go);
 			GameObject marquee = Make.Obj("sprMessageContainer", view.scrollMessNgang, false);
-			MessageContainer messages = Make.Comp<MessageContainer>("MessageContainer", marquee);
-			messages.PrfMessThongBao = Prefabs.MessageRunner;
+			Make.Comp<MessageContainer>("MessageContainer", marquee).PrfMessThongBao = Prefabs.MessageRunner;
 
 			// Profile (shown by alpha): ProfileScripts, its gifts under panelAsset.
-			UIPanel profilePanel = Make.Panel("panelProfile", go, 0f);
-			view.panelProfile = profilePanel.gameObject;
+			view.panelProfile = Make.Panel("panelProfile", go, 0f).gameObject;
 			ProfileScripts profile = Profile(view.panelProfile);
 			view.panelAsset = profile.parentGif.GetComponent<UIPanel>();
 			view.panelEvent = Make.Panel("panelEvent", go, 0f);
@@ -289,8 +286,7 @@ namespace Player
 		static GameObject GiftDialog(GameObject parent)
 		{
 			GameObject dialog = Make.Obj("giftDialog", parent);
-			TangquaProcess process = dialog.AddComponent<TangquaProcess>();
-			process.btnAll = Make.Obj("btnAll", dialog, false);
+			dialog.AddComponent<TangquaProcess>().btnAll = Make.Obj("btnAll", dialog, false);
 			dialog.SetActive(false);
 			return dialog;
 		}
