@@ -98,10 +98,10 @@ namespace XocDia.Tests
 
 		static int FreePort()
 		{
-			System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
+			System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
 			return port;
 		}
 	}

@@ -26,8 +26,8 @@ namespace XocDia.Tests
 				bob.Await(h, "1XOC0");
 				bob.Ask(h, Peer.Bet("ODD", 50));
 				Enter(h);
-				Assert.Equal("10 Xu 10 50 100 500", T(h, "lblInfo", "Chip1", "Chip2", "Chip3", "Chip4"));
-				Assert.Equal("bob 4.950 50 1 his_le", T(h, Seat(2) + "goName", Seat(2) + "goChip", "SlotLe/betTotal", "lblHisLe") + " " + Host.FindObject("His1").GetComponent<UISprite>().spriteName);
+				Assert.Equal("10 Xu 10 50 100 500", Texts(h, "lblInfo", "Chip1", "Chip2", "Chip3", "Chip4"));
+				Assert.Equal("bob 4.950 50 1 his_le", Texts(h, Seat(2) + "goName", Seat(2) + "goChip", "SlotLe/betTotal", "lblHisLe") + " " + Host.FindObject("His1").GetComponent<UISprite>().spriteName);
 				bob.Ask(h, "0FENSANOR7(ok)[]");
 				h.Until(() => !h.Active(Seat(2) + "goName") && h.Active("Slot2/SitButton"), "free the seat (1FENSANOR7)");
 				bob.Ask(h, Peer.Sit(3));
@@ -67,7 +67,7 @@ namespace XocDia.Tests
 				Enter(h);
 				h.Do("click Slot" + seat + " BtnSitInvite_Click");
 				h.Until(() => h.Active("okDialog"), "show a dialog");
-				Assert.Equal(message + " bob", T(h, "okDialog/lbInfo", Seat(2) + "goName"));
+				Assert.Equal(message + " bob", Texts(h, "okDialog/lbInfo", Seat(2) + "goName"));
 				Assert.False(Settings.PlayerSitting || h.Active("XOC_NetworkHandler/loading"));
 			}
 		}
@@ -86,7 +86,7 @@ namespace XocDia.Tests
 				h.Until(() => h.Active("XOC_Events/lblExp"), "fly the exp (1LVL0)");
 				Assert.Equal("+10 EXP", h.Text("XOC_Events/lblExp"));
 				h.Until(() => h.Active("lblChiptru"), "pay out", 15);
-				Assert.Equal("+10 Xu 7.010 Xu 7.010", T(h, "lblChiptru", Money, Seat(1) + "goChip"));
+				Assert.Equal("+10 Xu 7.010 Xu 7.010", Texts(h, "lblChiptru", Money, Seat(1) + "goChip"));
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace XocDia.Tests
 				SeatedInARound(h);
 				h.Do("click " + tap);
 				h.Until(() => Results == 1f, "show the results (1XOC10)");
-				Assert.Equal("KẾT QUẢ VÁN CHƠI: " + shown, T(h, "lblKetqua", "veTop/text", "totalMoney"));
+				Assert.Equal("KẾT QUẢ VÁN CHƠI: " + shown, Texts(h, "lblKetqua", "veTop/text", "totalMoney"));
 				h.Until(() => h.Active(wins.Split(' ')[0] + "/goWin"), "light the winning slots (1XOC5)");
 				Assert.Equal(wins, string.Join(" ", new[] { "SlotChan", "SlotLe", "Slot4Do", "Slot4Trang", "Slot3Do1Trang", "Slot1Do3Trang" }.Where(s => h.Active(s + "/goWin"))));
 				Assert.Equal(red, Ev.lstCham.Count(c => c.GetComponentInChildren<UISprite>().spriteName == "xeng_do"));
@@ -120,18 +120,18 @@ namespace XocDia.Tests
 				SeatedInARound(h, 2);
 				h.Do("click Chip3 Chip_Click", "click SlotChan EVEN_Click", "click Chip4 Chip_Click", "click SlotLe ODD_Click");
 				Assert.True(h.Active("Chip4/selected") && !h.Active("Chip3/selected"));
-				h.Until(() => T(h, "SlotChan/myBet", "SlotLe/myBet") == "1N 5N", "take my bets (XOC1)");
-				Assert.Equal("1N 5N 64N Xu 1", T(h, "SlotChan/betTotal", "SlotLe/betTotal", Money) + " " + Host.FindObject("SlotChan/chips").transform.childCount);
+				h.Until(() => Texts(h, "SlotChan/myBet", "SlotLe/myBet") == "1N 5N", "take my bets (XOC1)");
+				Assert.Equal("1N 5N 64N Xu 1", Texts(h, "SlotChan/betTotal", "SlotLe/betTotal", Money) + " " + Host.FindObject("SlotChan/chips").transform.childCount);
 				h.Do("click XOC_Events BtnRight_Click");
-				h.Until(() => T(h, "SlotChan/myBet", "SlotLe/myBet", Money) == "2N 10N 58N Xu", "double my bets");
+				h.Until(() => Texts(h, "SlotChan/myBet", "SlotLe/myBet", Money) == "2N 10N 58N Xu", "double my bets");
 				h.Until(() => Results == 1f, "show the results (1XOC10)");
 				h.Until(() => Results == 0f, "start the next round (1XOC0)");
 				h.Do("click XOC_Events BtnCenter_Click");
 				Assert.Equal("Đặt lại tiền cược ván trước", h.Text("tbRebet/text"));
 				h.Until(() => h.Text(Money) == "66N Xu", "re-bet 12N");
-				Assert.Equal("2N 10N", T(h, "SlotChan/myBet", "SlotLe/myBet"));
+				Assert.Equal("2N 10N", Texts(h, "SlotChan/myBet", "SlotLe/myBet"));
 				h.Do("click XOC_Events BtnLeft_Click");
-				h.Until(() => T(h, "SlotChan/myBet", "SlotLe/myBet") == "0 0", "cancel my bets (XOC9)");
+				h.Until(() => Texts(h, "SlotChan/myBet", "SlotLe/myBet") == "0 0", "cancel my bets (XOC9)");
 				Assert.Equal("78N Xu", h.Text(Money));
 			}
 		}
@@ -144,12 +144,12 @@ namespace XocDia.Tests
 				Enter(h);
 				Sit(h);
 				h.Do("click SlotChan EVEN_Click", "wait 1");
-				Assert.Equal(" 0 100 Xu", T(h, Note, "SlotChan/myBet", Money));
+				Assert.Equal(" 0 100 Xu", Texts(h, Note, "SlotChan/myBet", Money));
 				h.Until(() => Ev.isDatchip, "open the bet window after the shake", 15);
 				h.Do("click Chip3 Chip_Click", "click SlotChan EVEN_Click");
 				h.Until(() => h.Text("SlotChan/myBet") == "100", "bet all my chips");
 				h.Do("click Chip1 Chip_Click", "click SlotChan EVEN_Click", "wait 1");  // sends nothing: no server refusal
-				Assert.Equal(" 100 0 Xu", T(h, Note, "SlotChan/myBet", Money));
+				Assert.Equal(" 100 0 Xu", Texts(h, Note, "SlotChan/myBet", Money));
 			}
 		}
 
@@ -243,7 +243,7 @@ namespace XocDia.Tests
 				Sit(h);
 				h.Do("click Slot2/PlayerSeat(Clone) Avatar_Click");
 				h.Until(() => h.Text("lblLevel") == "Cấp 1", "load bob's profile (PRX)");
-				Assert.Equal("BOB 5N Xu", T(h, "panelProfile/username", "panelProfile/chip"));
+				Assert.Equal("BOB 5N Xu", Texts(h, "panelProfile/username", "panelProfile/chip"));
 				h.Do("click Slot2/PlayerSeat(Clone) Gif_Click");
 				h.Until(() => Rows<TangquaItem>("parentItemTangqua").Length == 2, "list the gifts (PRX)");
 				Assert.Equal(new[] { "HOA", "ĐỒ UỐNG" }, Rows<TangquaObject>("parentTangqua").Select(c => c.cateName.text));
@@ -254,7 +254,7 @@ namespace XocDia.Tests
 				Assert.Equal("Mua tặng bob (500 Xu)", h.Text("giftDialog/lbBuyme"));
 				h.Do("click giftDialog BuyMe_Click");
 				h.Until(() => h.Active(Seat(2) + "goGif/GiftFly(Clone)"), "fly the gift (TSA0, 1TSA0)");
-				Assert.Equal("6.500 Xu 6.500", T(h, Money, Seat(1) + "goChip"));
+				Assert.Equal("6.500 Xu 6.500", Texts(h, Money, Seat(1) + "goChip"));
 				Assert.False(h.Active("panelQuatang") || h.Active("giftDialog"));
 				h.Until(() => Said(h, 1, "Tặng bạn một bông hoa hồng"), "say its message");
 				h.Do("click XOC_MenuScript BtnStandUp_Click");
@@ -294,7 +294,7 @@ namespace XocDia.Tests
 				h.Until(() => Rows<ThongbaoItem>("parentThongBao").Length == 2, "list them (PRX)");
 				h.Do("click MessageRow(Clone) ThongBaoItem_Click");
 				h.Until(() => h.Active("panelThongbaoContentDetail"), "show one (ANC100)");
-				Assert.Equal("Chào mừng bạn đến với Xóc Đĩa Chúc bạn chơi vui vẻ!", T(h, "titleLabel", "panelThongbaoContentDetail/content"));
+				Assert.Equal("Chào mừng bạn đến với Xóc Đĩa Chúc bạn chơi vui vẻ!", Texts(h, "titleLabel", "panelThongbaoContentDetail/content"));
 				Escape(h);
 				Assert.True(h.Active("panelThongbaoContent") && !h.Active("panelThongbaoContentDetail"));
 				Escape(h);
@@ -374,7 +374,7 @@ namespace XocDia.Tests
 
 		static bool Said(Harness h, int seat, string text) => h.Active(Seat(seat) + "goChat") && h.Text(Seat(seat) + "goChat/text") == text;
 
-		static string T(Harness h, params string[] paths) => string.Join(" ", paths.Select(h.Text));
+		static string Texts(Harness h, params string[] paths) => string.Join(" ", paths.Select(h.Text));
 
 		static T[] Rows<T>(string parent) => Host.FindObject(parent).transform.Cast<Transform>().Select(t => t.GetComponent<T>()).ToArray();
 
@@ -395,8 +395,8 @@ namespace XocDia.Tests
 		public Peer(Harness h, string user)
 		{
 			tcp = new TcpClient("127.0.0.1", h.Server.Port);
-			StreamReader r = new StreamReader(tcp.GetStream());
-			new Thread(() => { try { for (string l; (l = r.ReadLine()) != null;) lock (lines) lines.Add(l); } catch (Exception) { } }) { IsBackground = true }.Start();
+			StreamReader reader = new StreamReader(tcp.GetStream());
+			new Thread(() => { try { for (string l; (l = reader.ReadLine()) != null;) lock (lines) lines.Add(l); } catch (Exception) { } }) { IsBackground = true }.Start();
 			Ask(h, "0LGI0(ok)[\"" + user + "\",\"secret1\",\"x56\",\"\"]");
 		}
 
