@@ -146,8 +146,7 @@ public class XOC_NetworkHandler : MonoBehaviour
     {
         while (queue.Count > 0)
         {
-            GPacket packetGet = queue.Dequeue();
-            Process(packetGet);
+            Process(queue.Dequeue());
         }
     }
 
@@ -206,7 +205,7 @@ public class XOC_NetworkHandler : MonoBehaviour
 
     	//Tang qua
     	this.processPackets.Add("0TSA0", this.ReceiveGift);
-        this.processPackets.Add("1TSA0", this.EvenGift);
+        this.processPackets.Add("1TSA0", this.EventGift);
         this.processPackets.Add("1LVL0", this.EventUser_Exp);
         this.processPackets.Add("1LVL1", this.LevelUp);
 
@@ -230,8 +229,7 @@ public class XOC_NetworkHandler : MonoBehaviour
                 object resDetail = Json.Convert<PackageSender.ANCDetailObject>(pcg.Content);
                 if (resDetail is PackageSender.ANCDetailObject)
                 {
-                    PackageSender.ANCDetailObject jsDetail = (PackageSender.ANCDetailObject)resDetail;
-                    ShowMailDetail(jsDetail);
+                    ShowMailDetail((PackageSender.ANCDetailObject)resDetail);
                 }
                 else if (resDetail is ErrorProperty)
                 {
@@ -507,10 +505,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -523,15 +520,14 @@ public class XOC_NetworkHandler : MonoBehaviour
         if (obj is JsonData)
         {
             JsonData js = (JsonData)obj;
-            ServerObject gObjHis = ServerObject.GetGameObject_OverDealer(js);
-            XOC_Events.Instance.GetListOverDealer(gObjHis);
+            ServerObject overDealers = ServerObject.GetGameObject_OverDealer(js);
+            XOC_Events.Instance.GetListOverDealer(overDealers);
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -549,10 +545,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -577,10 +572,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -599,10 +593,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     okDialog.ShowDialog(error.Property[0].Value.ToString(), OnShowInfo_OkClick, null, "ĐÓNG");
@@ -626,10 +619,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -668,10 +660,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else if (obj is ErrorObject)
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 StartCoroutine(MoveNotify(error.Property[0].Value.ToString()));
             }
         }
@@ -777,10 +768,10 @@ public class XOC_NetworkHandler : MonoBehaviour
             if (gObj.deskId.Equals(Settings.currentDeskId))
             {
                 XOC_Events.Instance.tbCenter.transform.localScale = Vector3.zero;
-                GameObject[] gObject = GameObject.FindGameObjectsWithTag("chip");
-                for (int i = 0; i < gObject.Length; i++)
+                GameObject[] chips = GameObject.FindGameObjectsWithTag("chip");
+                for (int i = 0; i < chips.Length; i++)
                 {
-                    Destroy(gObject[i]);
+                    Destroy(chips[i]);
                 }
                 XOC_Events.Instance.ClearWhenFinish();
                 if (XOC_Events.Instance.sprSpinTime.transform.localScale == Vector3.one)
@@ -1042,10 +1033,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         else
         {
             Settings.PlayerSitting = false;
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 if (error.Property.Count == 1)
                 {
                     OnShowInfo_OkClick();
@@ -1072,10 +1062,9 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     OnShowInfo_OkClick();
@@ -1117,11 +1106,10 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
 
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     OnShowInfo_OkClick();
@@ -1276,7 +1264,7 @@ public class XOC_NetworkHandler : MonoBehaviour
 
         StartCoroutine(WaitShowTime(serverObject.spinTime));
 
-        int slotLengh = 0;
+        int chanCount = 0;
         for (int i = 0; i < serverObject.Historys.Count; i++)
         {
             if (serverObject.Historys.Count > i)
@@ -1284,7 +1272,7 @@ public class XOC_NetworkHandler : MonoBehaviour
                 lstHistory[i].SetActive(true);
                 if (serverObject.Historys[i] == 0)
                 {
-                    slotLengh++;
+                    chanCount++;
                     lstHistory[i].GetComponent<UISprite>().spriteName = "his_chan";
                 }
                 else
@@ -1293,8 +1281,8 @@ public class XOC_NetworkHandler : MonoBehaviour
                 }
             }
         }
-        lblHisChan.text = slotLengh.ToString();
-        lblHisLe.text = (serverObject.Historys.Count - slotLengh).ToString();
+        lblHisChan.text = chanCount.ToString();
+        lblHisLe.text = (serverObject.Historys.Count - chanCount).ToString();
         XOC_Events.Instance.StatePlaying = serverObject.StatePlayingXOC;
 
         for (int j = 0; j < XOC_Events.Instance.Slots.Count; j++)
@@ -1552,11 +1540,10 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
         else
         {
-            ErrorObject ob = (ErrorObject)obj;
+            ErrorObject error = (ErrorObject)obj;
             if (obj is ErrorObject)
             {
 
-                ErrorObject error = ob;
                 if (error.Property.Count > 0)
                 {
                     OnShowInfo_OkClick();
@@ -1909,8 +1896,7 @@ public class XOC_NetworkHandler : MonoBehaviour
             }
             else
             {
-                Texture2D texture = Resources.Load(string.Empty) as Texture2D;
-                item.mainTexture = texture;
+                item.mainTexture = Resources.Load(string.Empty) as Texture2D;
             }
         }
     }
@@ -1984,7 +1970,7 @@ public class XOC_NetworkHandler : MonoBehaviour
         }
     }
 
-    void EvenGift(GPacket pcg)
+    void EventGift(GPacket pcg)
     {
         object obj = Json.Convert(pcg.Content);
 
@@ -2012,8 +1998,7 @@ public class XOC_NetworkHandler : MonoBehaviour
         MD5 m = new MD5();
         string namefile = LoadSaveImage.ToHexString(m.Hash(url));
         string fileName = Application.persistentDataPath + "/" + namefile + ".png";
-        string tmpUrl = url;
-        WWW www = new WWW(tmpUrl);
+        WWW www = new WWW(url);
         yield return www;
         txt.mainTexture = www.texture;
         www.Dispose();

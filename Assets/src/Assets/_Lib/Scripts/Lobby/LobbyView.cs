@@ -583,13 +583,13 @@ public class LobbyView : MonoBehaviour
 
 		if(ProfileScripts.Instance.username != null)
 		{
-			string temp = UserInfo.userId;
-			if(temp.Length > 10)
+			string shownName = UserInfo.userId;
+			if(shownName.Length > 10)
 			{
-				temp = temp.Substring(0, 10);
-				temp += "...";
+				shownName = shownName.Substring(0, 10);
+				shownName += "...";
 			}
-			ProfileScripts.Instance.username.text = temp.ToUpper();
+			ProfileScripts.Instance.username.text = shownName.ToUpper();
 		}
 		
 		if(ProfileScripts.Instance.chip != null)
@@ -611,8 +611,7 @@ public class LobbyView : MonoBehaviour
 			}
 			else
 			{
-				Texture2D tempTexture = Resources.Load("avata") as Texture2D;
-				avata.mainTexture = (Texture)tempTexture;
+				avata.mainTexture = Resources.Load("avata") as Texture2D;
 			}
 		}
         
@@ -625,8 +624,7 @@ public class LobbyView : MonoBehaviour
             }
             else
             {
-                Texture2D tempTexture = Resources.Load("avata") as Texture2D;
-                ProfileScripts.Instance.avata.mainTexture = (Texture)tempTexture;
+                ProfileScripts.Instance.avata.mainTexture = Resources.Load("avata") as Texture2D;
             }
         }
 	}
