@@ -131,7 +131,7 @@ public class SettingScript : MonoBehaviour
 			LobbyView.Instance.okDialog.ShowDialog(TextPopup.strNew2_Pass, LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
 		else if(iNewpass.value != iReNewpass.value)
 			LobbyView.Instance.okDialog.ShowDialog(TextPopup.strDiff, LobbyView.Instance.OnShowInfo_OkClick, null, "ĐÓNG");
-		else if(iNewpass.value.Length < 4 || iNewpass.value.Length > 20)
+		else if(iNewpass.value.Length < LoginScript.MinPasswordLength || iNewpass.value.Length > LoginScript.MaxPasswordLength)
 			LobbyView.Instance.okDialog.ShowDialog("Mật khẩu chỉ cho phép 4 đến 20 kí tự", null, null, "ĐÓNG");   
 	    else if (IsValidPassword (iNewpass.value)) {
 			LobbyView.Instance.okDialog.ShowDialog ("Mời bạn nhập mật khẩu. Mật khẩu của bạn chỉ bao gồm các kí tự a-z, A-Z,0-9 và dấu _ .",null,null,"ĐÓNG");	

@@ -4,8 +4,8 @@ using SimpleJSON;
 
 public class LoginScript : MonoBehaviour
 {
-    private const int MinPasswordLength = 4;
-    private const int MaxPasswordLength = 20;
+    public const int MinPasswordLength = 4;
+    public const int MaxPasswordLength = 20;
 
     public GameObject panelLogin;
     public GameObject panelRegister;

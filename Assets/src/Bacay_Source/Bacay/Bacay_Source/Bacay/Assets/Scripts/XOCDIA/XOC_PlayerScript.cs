@@ -45,9 +45,7 @@ public class XOC_PlayerScript : MonoBehaviour {
         {
             if (string.IsNullOrEmpty(Me.AvatarUrl) || Me.AvatarUrl.ToLower() == "none")
             {
-                Texture2D profile = Resources.Load("avata") as Texture2D;
-
-                texture.mainTexture = profile;
+                texture.mainTexture = Resources.Load("avata") as Texture2D;
             }
             else
             {
@@ -56,9 +54,7 @@ public class XOC_PlayerScript : MonoBehaviour {
                 	StartCoroutine(XOC_NetworkHandler.Instance.StartDownload(Me.AvatarUrl, texture));
 				}
 				else {
-					Texture2D profile = Resources.Load("avata") as Texture2D;
-					
-					texture.mainTexture = profile;
+					texture.mainTexture = Resources.Load("avata") as Texture2D;
 				}
             }
         }
@@ -73,16 +69,12 @@ public class XOC_PlayerScript : MonoBehaviour {
                 }
                 else
                 {
-                    Texture2D profile = Resources.Load("gif") as Texture2D;
-
-                    goGif.mainTexture = profile;
+                    goGif.mainTexture = Resources.Load("gif") as Texture2D;
                 }
             }
             else
             {
-                Texture2D profile = Resources.Load("gif") as Texture2D;
-
-                goGif.mainTexture = profile;
+                goGif.mainTexture = Resources.Load("gif") as Texture2D;
             }
         }
     }
@@ -113,9 +105,7 @@ public class XOC_PlayerScript : MonoBehaviour {
     {
         if (string.IsNullOrEmpty(url) || url.ToLower() == "none")
         {
-            Texture2D profile = Resources.Load("gif") as Texture2D;
-
-            goGif.mainTexture = profile;
+            goGif.mainTexture = Resources.Load("gif") as Texture2D;
         }
         else
         {
@@ -124,9 +114,7 @@ public class XOC_PlayerScript : MonoBehaviour {
             	StartCoroutine(XOC_NetworkHandler.Instance.StartDownload(url, goGif));
 			}
 			else {
-				Texture2D profile = Resources.Load("gif") as Texture2D;
-				
-				goGif.mainTexture = profile;
+				goGif.mainTexture = Resources.Load("gif") as Texture2D;
 			}
         }
     }
@@ -180,9 +168,7 @@ public class XOC_PlayerScript : MonoBehaviour {
             {
                 if (string.IsNullOrEmpty(Me.AvatarUrl) || Me.AvatarUrl.ToLower() == "none")
                 {
-                    Texture2D profile = Resources.Load("avata") as Texture2D;
-
-                    ProfileScripts.Instance.avata.mainTexture = profile;
+                    ProfileScripts.Instance.avata.mainTexture = Resources.Load("avata") as Texture2D;
                 }
                 else
                 {
@@ -191,9 +177,7 @@ public class XOC_PlayerScript : MonoBehaviour {
                     	StartCoroutine(XOC_NetworkHandler.Instance.StartDownload(Me.AvatarUrl, ProfileScripts.Instance.avata));
 					}
 					else {
-						Texture2D profile = Resources.Load("avata") as Texture2D;
-						
-						ProfileScripts.Instance.avata.mainTexture = profile;
+						ProfileScripts.Instance.avata.mainTexture = Resources.Load("avata") as Texture2D;
 					}
                 }
             }
